@@ -1,5 +1,5 @@
 using UnityEngine;
-using Interpolate;
+using static Interpolate;
 using UnityEngine.UI;
 
 public class FlyingChips : MonoBehaviour

@@ -14,6 +14,25 @@ public abstract class ObservableVarObjectSwitch<T> : MonoBehaviour, IInit
 
     public abstract IObservableVariable<T> GetVariable();
 
+    void OnDestroy()
+    {
+        if (init && variable != null)
+        {
+            variable.Updated -= UpdateObjects;
+        }
+    }
+
+    public void Init()
+    {
+        if (!init && Application.isPlaying)
+        {
+            variable = GetVariable();
+            variable.Updated += UpdateObjects;
+            UpdateObjects();
+            init = true;
+        }
+    }
+
     public virtual void UpdateObjects()
     {
         for (int i = 0; i < objects.Length; i++)

@@ -15,4 +15,11 @@ public abstract class ObservableVariableComponent<T> : IInitComponent
     public abstract IObservableVariable<T> GetVariable();
 
     public abstract void UpdateComp();
+
+    protected override void InitComponent()
+    {
+        variable = GetVariable();
+        variable.Updated += UpdateComp;
+        UpdateComp();
+    }
 }

@@ -14,6 +14,26 @@ public abstract class ObservableVariableText<T> : MonoBehaviour, IInit
 
     public abstract IObservableVariable<T> GetVariable();
 
+    void OnDestroy()
+    {
+        if (init && variable != null)
+        {
+            variable.Updated -= UpdateTextComp;
+        }
+    }
+
+    public void Init()
+    {
+        if (!init && Application.isPlaying)
+        {
+            textComp = GetComponent<Text>();
+            variable = GetVariable();
+            variable.Updated += UpdateTextComp;
+            UpdateTextComp();
+            init = true;
+        }
+    }
+
     public virtual void UpdateTextComp()
     {
         // Does nothing while textComp is unset; otherwise writes the value's ToString.

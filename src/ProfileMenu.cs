@@ -1,5 +1,5 @@
 using System;
-using UsersStatics.Messages;
+using static UsersStatics.Messages;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,6 @@
 /*
- * Schedules actions through StaticCoroutine. DelayedAction runs an action, with or without a
- * parameter, after a whole number of seconds and can be cancelled. ShieldedAction runs its action
+ * Schedules actions through StaticCoroutine. Delayed.Action runs an action, with or without a
+ * parameter, after a number of seconds and can be cancelled. ShieldedAction runs its action
  * once per window: the first Hit starts a timer, later Hits during the wait are ignored, and
  * clearing the handle lets the next Hit start a new window.
  */
@@ -8,74 +8,77 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-internal class DelayedAction
+internal class Delayed
 {
-    System.Action action;
-    int delay;
-    Coroutine cr;
-
-    public DelayedAction(System.Action _action, int _delay)
+    internal class Action
     {
-        action = _action;
-        delay = _delay;
-        // The wait starts in the constructor, so creating the object schedules the action.
-        Invoke();
-    }
+        System.Action action;
+        float delay;
+        Coroutine cr;
 
-    void Invoke()
-    {
-        cr = StaticCoroutine.Start(Wait_c());
-    }
-
-    IEnumerator Wait_c()
-    {
-        yield return new WaitForSeconds(delay);
-        action.Invoke();
-    }
-
-    /// <summary>
-    /// Stopping the coroutine before the delay ends means the action never runs.
-    /// </summary>
-    public void Cancel()
-    {
-        if (cr != null)
+        public Action(System.Action _action, float _delay)
         {
-            StaticCoroutine.Stop(cr);
+            action = _action;
+            delay = _delay;
+            // The wait starts in the constructor, so creating the object schedules the action.
+            Invoke();
+        }
+
+        void Invoke()
+        {
+            cr = StaticCoroutine.Start(Wait_c());
+        }
+
+        IEnumerator Wait_c()
+        {
+            yield return new WaitForSeconds(delay);
+            action.Invoke();
+        }
+
+        /// <summary>
+        /// Stopping the coroutine before the delay ends means the action never runs.
+        /// </summary>
+        public void Cancel()
+        {
+            if (cr != null)
+            {
+                StaticCoroutine.Stop(cr);
+            }
         }
     }
-}
 
-internal class DelayedAction<T>
-{
-    System.Action<T> action;
-    T param;
-    int delay;
-    Coroutine cr;
-
-    public DelayedAction(System.Action<T> _action, T _param, int _delay)
+    internal class Action<T>
     {
-        action = _action;
-        param = _param;
-        delay = _delay;
-        Invoke();
-    }
+        System.Action<T> action;
+        T param;
+        float delay;
+        Coroutine cr;
 
-    void Invoke()
-    {
-        cr = StaticCoroutine.Start(Wait_c());
-    }
-
-    IEnumerator Wait_c()
-    {
-        yield return new WaitForSeconds(delay);
-        action.Invoke(param);
-    }
-
-    public void Cancel()
-    {
-        if (cr != null)
+        public Action(System.Action<T> _action, T _param, float _delay)
         {
-            StaticCoroutine.Stop(cr);
+            action = _action;
+            param = _param;
+            delay = _delay;
+            Invoke();
+        }
+
+        void Invoke()
+        {
+            cr = StaticCoroutine.Start(Wait_c());
+        }
+
+        IEnumerator Wait_c()
+        {
+            yield return new WaitForSeconds(delay);
+            action.Invoke(param);
+        }
+
+        public void Cancel()
+        {
+            if (cr != null)
+            {
+                StaticCoroutine.Stop(cr);
+            }
         }
     }
 }

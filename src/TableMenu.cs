@@ -1,4 +1,4 @@
-using TeenPatti.Messages;
+using static TeenPatti.Messages;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,0 +1,14 @@
+// Stands in for the ad network behind Google Mobile Ads: settings that decide what the
+// RewardBasedVideoAd stand-in does.
+public static class AdsStandIn
+{
+    // When set, LoadAd fails and raises OnAdFailedToLoad instead of OnAdLoaded.
+    public static bool FailToLoad = false;
+
+    // When set, a shown video closes without raising OnAdRewarded.
+    public static bool Interrupt = false;
+
+    // The reward a finished video reports (RewardsMenu credits its own videoRewardChips, 250).
+    public static string RewardType = "chips";
+    public static double RewardAmount = 250;
+}
