@@ -9,6 +9,11 @@ public class GameSeatRef : MonoBehaviour
 {
     public GameSeat seat;
 
+    void Awake()
+    {
+        AssignSeatRef();
+    }
+
     /// <summary>
     /// Pushes this object's seat into every seat-bound component below it, looking the seat up
     /// first when none is assigned.

@@ -75,8 +75,7 @@ public class TakeSeatButton : MonoBehaviour, IPointerClickHandler, IInit
         }
       }
     }
-    // This hides the button in every case whatever canTakeSeat holds.
-    gameObject.SetActive(false);
+    gameObject.SetActive(canTakeSeat);
   }
 
   public void OnPointerClick(PointerEventData eventData)
