@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Runs the start as a user would: the host's servers, scenes and commands, with its own data
+/// folder; each command's output is returned.
+/// </summary>
+public abstract class StartTest : IDisposable
+{
+    readonly StringWriter output = new StringWriter();
+
+    protected StartTest()
+    {
+        string data = Path.Combine(Path.GetTempPath(), "teenpatti-test-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
+        Host.output = output;
+        Host.Start();
+    }
+
+    protected string Run(params string[] commands)
+    {
+        int start = output.GetStringBuilder().Length;
+        foreach (string command in commands)
+        {
+            Host.Execute(command);
+        }
+        return output.ToString().Substring(start);
+    }
+
+    public void Dispose()
+    {
+        Host.Execute("quit");
+    }
+}
