@@ -50,6 +50,7 @@ public class DownloadImage
                     tex = new Texture2D(1, 1);
                 // LoadImageIntoTexture resizes the 1x1 texture to the downloaded image's size.
                 req.LoadImageIntoTexture(tex);
+                downloadedImages[url] = tex;
                 Load();
             }
         }
