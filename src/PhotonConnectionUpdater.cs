@@ -19,7 +19,7 @@ public class PhotonConnectionUpdater : MonoBehaviour
 		connection.Update();
 	}
 
-	void OnApplicaitonQuit()
+	void OnApplicationQuit()
 	{
 		connection.OnApplicaitonQuit();
 	}
