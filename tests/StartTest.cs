@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 
 /// <summary>
 /// Runs the start as a user would: the host's servers, scenes and commands, with its own data
@@ -13,6 +15,11 @@ public abstract class StartTest : IDisposable
     {
         string data = Path.Combine(Path.GetTempPath(), "teenpatti-test-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
+        // A free port for the web stand-in, so test runs in other processes don't collide.
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        WebServices.baseUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+        probe.Stop();
         Host.output = output;
         Host.Start();
     }
