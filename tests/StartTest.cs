@@ -34,6 +34,15 @@ public abstract class StartTest : IDisposable
         return output.ToString().Substring(start);
     }
 
+    /// <summary>
+    /// Quits and starts again in the same data folder, as a user reopening the app.
+    /// </summary>
+    protected void Restart()
+    {
+        Host.Execute("quit");
+        Host.Start();
+    }
+
     public void Dispose()
     {
         Host.Execute("quit");
