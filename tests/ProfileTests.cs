@@ -1,0 +1,211 @@
+using System;
+using System.IO;
+using System.Reflection;
+using GoogleMobileAds.Api;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A start in the lobby's profile, rewards and settings menus, with the device's output
+/// (ads, vibration, sound, opened files) caught and the ad network reset.
+/// </summary>
+public abstract class ProfileStartTest : StartTest, IDisposable
+{
+    protected ProfileStartTest()
+    {
+        AdsStandIn.FailToLoad = false;
+        AdsStandIn.Interrupt = false;
+    }
+
+    protected void SignUp(string name = "alice")
+    {
+        Run("wait 0.5", "type NewUsernameInput " + name, "type EmailInput " + name + "@example.com",
+            "type NewPasswordInput secret1", "type ConfirmPasswordInput secret1", "click AgreeTermsToggle",
+            "click SignupButton", "wait 0.3", "type VerifyCodeInput 123456", "click VerifyEmailButton", "wait 0.5");
+    }
+
+    /// <summary>
+    /// What the commands printed, followed by what the device printed meanwhile.
+    /// </summary>
+    protected string Device(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        StringWriter device = new StringWriter();
+        Console.SetOut(device);
+        try
+        {
+            return Run(commands) + device;
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+    }
+
+    /// <summary>
+    /// A new process reads the vibration setting afresh and starts with sound on.
+    /// </summary>
+    protected static void NewProcess()
+    {
+        BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
+        typeof(Vibration).GetField("initialized", flags).SetValue(null, false);
+        typeof(AudioPlayer).GetField("fxOn", flags).SetValue(null, true);
+    }
+
+    void IDisposable.Dispose()
+    {
+        AdsStandIn.FailToLoad = false;
+        AdsStandIn.Interrupt = false;
+        Dispose();
+    }
+}
+
+public class ProfileTests : ProfileStartTest
+{
+    [Fact]
+    public void ChangesTheAvatar()
+    {
+        SignUp();
+        string shown = Run("click ProfileButton", "click Avatar3", "click UpdateProfileButton", "wait 0.3", "show");
+        Assert.Contains("Toast/View/Text \"Avatar updated!\"", shown);
+        Assert.Contains("UserInfo/UserAvatarImage sprite=avatar3", shown);
+        Assert.Contains("Avatars/Avatar3 toggle=on", shown);
+    }
+
+    [Theory]
+    [InlineData("", "abc", "abc", "Enter Old Password")]
+    [InlineData("secret1", "", "abc", "Enter New Password")]
+    [InlineData("secret1", "abc", "", "Enter Confirm Password")]
+    [InlineData("secret1", "abc", "abd", "New and Confirm Passwords do not match")]
+    public void PasswordFieldChecksToast(string old, string pass, string confirm, string toast)
+    {
+        SignUp();
+        string shown = Device("click ProfileButton", "click ChangePasswordButton", "type OldPasswordInput " + old,
+            "type NewPasswordInput " + pass, "type ConfirmNewPasswordInput " + confirm, "click UpdatePasswordButton", "show");
+        Assert.Contains("Toast/View/Text \"" + toast + "\"", shown);
+        Assert.DoesNotContain("photon request 51 0 8", shown);
+    }
+
+    [Fact]
+    public void ChangesThePasswordOnlyWithTheOldOne()
+    {
+        SignUp();
+        string wrong = Run("click ProfileButton", "click ChangePasswordButton", "type OldPasswordInput wrong",
+            "type NewPasswordInput newpass", "type ConfirmNewPasswordInput newpass", "click UpdatePasswordButton", "wait 0.3", "show");
+        Assert.Contains("Toast/View/Text \"Old password is incorrect\"", wrong);
+
+        string changed = Run("type OldPasswordInput secret1", "click UpdatePasswordButton", "wait 0.3", "show");
+        Assert.Contains("Toast/View/Text \"Password updated!\"", changed);
+        Assert.DoesNotContain("ChangePasswordPanel/", changed);
+        Assert.Contains("OldPasswordInput input=\"\"", Run("click ChangePasswordButton", "show"));
+
+        string lobby = Run("click LogoutButton", "wait 0.5", "type UsernameInput alice", "type PasswordInput newpass",
+            "click LoginButton", "wait 0.5", "show");
+        Assert.Contains("UserInfo/UsernameText \"alice\"", lobby);
+    }
+
+    [Fact]
+    public void LogsOutOfPhotonAndSmartFoxToTheLoginScreen()
+    {
+        Assert.Contains("UsernameText \"bob\"", Run("wait 0.5", "type SfsUsernameInput bob", "type SfsPasswordInput pw1",
+            "click SfsLoginButton", "wait 1", "show"));
+
+        string login = Device("click ProfileButton", "click LogoutButton");
+        Assert.Equal("", UserInfo.username);
+        Assert.Equal(0, UserInfo.balance);
+
+        login += Device("wait 0.5", "show");
+        Assert.Contains("Canvas/Screens/LoginScreen/Login/LoginForm", login);
+        Assert.DoesNotContain("Screens/LobbyScreen/Lobby", login);
+        Assert.Contains("[sfs] bob LogoutRequest", login);
+        Assert.Contains("[sfs] (guest) disconnect", login);
+    }
+
+    [Fact]
+    public void DailyRewardCreditsOncePerDay()
+    {
+        SignUp();
+        Assert.Contains("DailyRewardButton clickable", Run("click RewardsButton", "show"));
+
+        string credited = Run("click DailyRewardButton", "wait 0.3", "show");
+        Assert.Contains("PopUp/Message \"100 chips will be credited to your account.\"", credited);
+        Assert.Contains("UserBalanceText \"10,100\"", credited);
+
+        string again = Run("click Button", "click CloseRewardsButton", "click RewardsButton", "click DailyRewardButton", "wait 0.3", "show");
+        Assert.Contains("RewardsPanel/DailyRewardButton", again);
+        Assert.DoesNotContain("DailyRewardButton clickable", again);
+        Assert.Contains("UserBalanceText \"10,100\"", again);
+    }
+
+    [Theory]
+    [InlineData(-1, 0, 0)]
+    [InlineData(0, -1, 0)]
+    [InlineData(0, 0, -1)]
+    public void DailyRewardReturnsOnAnotherDay(int days, int months, int years)
+    {
+        PlayerPrefs.SetString("drct", DateTime.Now.AddDays(days).AddMonths(months).AddYears(years).Ticks.ToString());
+        SignUp();
+        Assert.Contains("DailyRewardButton clickable", Run("click RewardsButton", "show"));
+    }
+
+    [Fact]
+    public void RewardVideoFollowsTheAdAndCreditsAFinishedOne()
+    {
+        // The ad network fills a request of the AdsAgent that woke first in this process.
+        RewardBasedVideoAd.Instance.LoadAd(new AdRequest.Builder().Build(), "ad");
+        SignUp();
+        Assert.Contains("RewardVideoButton clickable", Run("click RewardsButton", "show"));
+
+        AdsStandIn.Interrupt = true;
+        string interrupted = Run("click RewardVideoButton", "wait 0.3", "show");
+        Assert.Contains("Toast/View/Text \"Video was interrupted!\"", interrupted);
+        Assert.DoesNotContain("RewardVideoButton clickable", interrupted);
+        Assert.Contains("UserBalanceText \"10,000\"", interrupted);
+
+        // The next ad is requested 15 seconds after one closes.
+        AdsStandIn.Interrupt = false;
+        Engine.Run(15f);
+        Assert.Contains("RewardVideoButton clickable", Run("wait 0.1", "show"));
+
+        string finished = Run("click RewardVideoButton", "wait 0.5", "show");
+        Assert.Contains("UserBalanceText \"10,250\"", finished);
+        Assert.DoesNotContain("PopUp/", finished);
+        Assert.Contains("PopUp/Message \"250 chips will be credited to your account.\"", Run("wait 0.7", "show"));
+
+        AdsStandIn.FailToLoad = true;
+        Engine.Run(15f);
+        Assert.DoesNotContain("RewardVideoButton clickable", Run("wait 0.1", "show"));
+    }
+
+    [Fact]
+    public void AutoUpdateDownloadsANewerVersionAndOpensIt()
+    {
+        AutoUpdate.upToDate = false;
+        Host.web.AppVersion = 2;
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "web", "TeenPatti.apk"), "apk 2");
+        Assert.Contains("PopUp/Title \"Update Available!\"", Run("wait 0.3", "focus", "wait 0.5", "show"));
+
+        string path = Path.Combine(Application.persistentDataPath, "TeenPatti.apk");
+        string done = Device("click Button", "wait 1.3", "show");
+        Assert.Contains("PopUp/Title \"Download Complete!\"", done);
+        Assert.Contains("Application.OpenURL: file://" + path, done);
+        Assert.Equal("apk 2", File.ReadAllText(path));
+    }
+
+    [Fact]
+    public void AutoUpdateRetriesAFailedCheckUntilUpToDate()
+    {
+        AutoUpdate.upToDate = false;
+        string web = WebServices.baseUrl;
+        WebServices.baseUrl = "http://127.0.0.1:9/";
+        string failed = Run("wait 0.3", "focus", "wait 0.5", "show");
+        Assert.Contains("PopUp/Title \"Oops!\"", failed);
+        Assert.Contains("PopUp/Button/Label \"Retry\"", failed);
+
+        WebServices.baseUrl = web;
+        string checkedAgain = Run("click Button", "wait 0.5", "focus", "show");
+        Assert.DoesNotContain("PopUp/", checkedAgain);
+        Assert.DoesNotContain("Checking for updates...", checkedAgain);
+        Assert.True(AutoUpdate.upToDate);
+    }
+}
