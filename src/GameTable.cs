@@ -206,17 +206,18 @@ public class GameTable : MonoBehaviour {
     private string dealerName;
     /// <summary>
     /// The name is also kept for IsDealer when a later player list rebuilds the seats. The match
-    /// here ignores case, but IsDealer is case-sensitive.
+    /// here ignores case, but IsDealer is case-sensitive. An empty name (no dealer) marks no seat,
+    /// as the empty seats' names are empty too.
     /// </summary>
     private void SetDealer(string username) {
         dealerName = username;
         for (int i = 0; i < seats.Count; i++) {
-            seats[i].isDealer.Value = username.Equals(seats[i].username.Value, StringComparison.OrdinalIgnoreCase);
+            seats[i].isDealer.Value = username.Length > 0 && username.Equals(seats[i].username.Value, StringComparison.OrdinalIgnoreCase);
         }
     }
 
     private bool IsDealer(string username) {
-        return dealerName.Equals(username);
+        return dealerName.Length > 0 && dealerName.Equals(username);
     }
 
     /// <summary>
@@ -443,8 +444,9 @@ public class GameTable : MonoBehaviour {
             seats[i].isPacked.Value = packedPlayers.Contains(seats[i].username.Value);
             seats[i].isDealer.Value = IsDealer(seats[i].username.Value);
 
-            // Players who join mid-round get card backs for slots not yet shown.
-            if (cardsDistributed.Value) {
+            // Mid-round, seats playing the round get card backs for slots not yet shown; empty
+            // seats and those waiting for the next round get none.
+            if (cardsDistributed.Value && seats[i].isPlayer.Value) {
                 for (int j = 0; j < seats[i].cards.Length; j++) {
                     if (seats[i].cards[j].Value < -1) {
                         seats[i].cards[j].Value = -1;

@@ -110,8 +110,7 @@ public class TableMenu : MonoBehaviour
 
     public static void VipQuickMatchRequest(double bootAmt, System.Action<string> onSuccess, System.Action<string> onFailure)
     {
-        quickMatchCallback = onSuccess;
-        quickMatchFailCallback = onFailure;
+        QuickMatchRequest(0, "Real Money", 0, 0, bootAmt, string.Empty, onSuccess, onFailure);
     }
 
     public static void QuickMatchRequest(int gameMode, string moneyType, System.Action<string> onSuccess, System.Action<string> onFailure)
@@ -124,7 +123,7 @@ public class TableMenu : MonoBehaviour
         quickMatchCallback = onSuccess;
         quickMatchFailCallback = onFailure;
 
-        byte TABLE_REQB = 171; short TABLE_REQS = (short)gameMode; TeenPatti.Messages.TableRequestMessage TABLE_REQ = new TeenPatti.Messages.TableRequestMessage() { bootAmount = 0, gameMode = (byte)gameMode, playWithBots = true };
+        byte TABLE_REQB = 171; short TABLE_REQS = (short)gameMode; TeenPatti.Messages.TableRequestMessage TABLE_REQ = new TeenPatti.Messages.TableRequestMessage() { bootAmount = bootAmt, gameMode = (byte)gameMode, playWithBots = true };
         new AwaitedServerMessage<TeenPatti.Messages.TableResponseMessage>(TABLE_REQB, TABLE_REQS, TABLE_REQ, OnTableResponse);
     }
 
