@@ -51,6 +51,9 @@ public static class Host
     {
         photon?.Stop();
         smartFox?.Stop();
+        // The one SmartFox client outlives the start: let it see the lost connection now, as its
+        // helper would next frame, so a later start does not find it connected.
+        SFS.sfs.ProcessEvents();
         web?.Stop();
         Engine.Reset();
     }

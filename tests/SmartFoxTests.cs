@@ -1,0 +1,176 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Sfs2X.Entities.Data;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The SmartFox jobs from the lobby scene: the legacy login, the live message, the VIP boots and
+/// the SfsTools buttons (MonoSFSConnection, MonoSFSRoom).
+/// </summary>
+public class SmartFoxTests : StartTest
+{
+    public SmartFoxTests()
+    {
+        // A new start is a new app: the boots VipGamesMenu keeps for the app's life are not loaded.
+        typeof(VipGamesMenu).GetField("bootsData", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+
+    /// <summary>
+    /// Runs the commands and returns their output followed by what the servers and Debug.Log wrote.
+    /// </summary>
+    string Logged(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            return Run(commands) + log;
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+    }
+
+    string SfsLogin()
+    {
+        // The first web request of a run can take most of a second.
+        return Run("wait 0.2", "type SfsUsernameInput bob", "type SfsPasswordInput pw1", "click SfsLoginButton", "wait 1", "show");
+    }
+
+    [Fact]
+    public void LegacyLoginFillsUserInfoFromTheReplyAndOpensTheLobby()
+    {
+        Host.smartFox.startBalance = 7000;
+        Host.smartFox.startLevel = 4;
+        Host.smartFox.startAvatar = "3";
+
+        string lobby = SfsLogin();
+        Assert.Contains("UserInfo/UsernameText \"bob\"", lobby);
+        Assert.Contains("UserInfo/UserBalanceText \"7,000\"", lobby);
+        Assert.Contains("UserInfo/UserLevelText \"4\"", lobby);
+        Assert.Contains("UserInfo/UserAvatarImage sprite=avatar3", lobby);
+        Assert.DoesNotContain("LoginScreen/Login", lobby);
+    }
+
+    [Theory]
+    [InlineData("web down", "\"Auth Server Failure\"")]
+    [InlineData("version 1.0", "\"App version is not valid, contact developers.\"")]
+    [InlineData("sfs down", "\"Connection refused")]
+    public void LegacyLoginFailureShowsItsPopup(string setting, string message)
+    {
+        string version = Application.version;
+        try
+        {
+            if (setting == "web down")
+            {
+                Host.web.Stop();
+            }
+            else if (setting == "sfs down")
+            {
+                Host.smartFox.Stop();
+            }
+            else
+            {
+                Application.version = "1.0";
+            }
+            string shown = SfsLogin();
+            Assert.Contains("PopUp/Title \"Login Failed!\"", shown);
+            Assert.Contains("PopUp/Message " + message, shown);
+            Assert.Contains("LoginScreen/Login/SfsLoginForm/SfsLoginButton button sprite", shown);
+        }
+        finally
+        {
+            Application.version = version;
+        }
+    }
+
+    [Fact]
+    public void LiveMessageShowsOnAdminNotificationAndHidesWhenEmpty()
+    {
+        SfsLogin();
+        Assert.Contains("MessageBar/LiveMessageText \"Tables are full\"", Run("sfs notify Tables are full", "wait 0.1", "show"));
+        Assert.DoesNotContain("MessageBar", Run("sfs notify", "wait 0.1", "show"));
+    }
+
+    [Fact]
+    public void VipBootsLoadOnLoginLockedByActivityAndBalance()
+    {
+        Host.smartFox.startBalance = 7000;
+        Host.smartFox.vipBoots = new float[] { 1500, 5000, 10000, 50000 };
+        Host.smartFox.vipBootsActive = new bool[] { false, true, true, true };
+        Assert.Contains("VipGamesButton button sprite", SfsLogin());
+
+        string vip = Run("click VipGamesButton", "wait 0.1", "show");
+        Assert.Contains("VipGame1/BootText \"1.5 K\"", vip);
+        Assert.Contains("VipGame1/Locked", vip);
+        Assert.Contains("VipGame2/Unlocked", vip);
+        Assert.Contains("VipGame3/Locked", vip);
+        Assert.Contains("VipGame4/BootText \"50 K\"", vip);
+        Assert.Contains("VipGame4/Locked", vip);
+        Assert.Contains("Toast/View/Text \"Not available!\"", Run("click VipGame3", "wait 0.1", "show"));
+    }
+
+    [Fact]
+    public void VipBootsFailWithoutSmartFox()
+    {
+        // The Photon sign-up logs in and opens the lobby without a SmartFox login.
+        string lobby = Run("wait 0.2", "type NewUsernameInput alice", "type EmailInput alice@example.com",
+            "type NewPasswordInput secret1", "type ConfirmPasswordInput secret1", "click AgreeTermsToggle",
+            "click SignupButton", "wait 0.3", "type VerifyCodeInput 123456", "click VerifyEmailButton", "wait 0.5", "show");
+        Assert.Contains("UsernameText \"alice\"", lobby);
+        Assert.Contains("Toast/View/Text \"Failed to load VIP games!\"", lobby);
+        Assert.Contains("VipGamesButton button interactable=false", lobby);
+    }
+
+    [Fact]
+    public void ToolsConnectLogInSwitchZoneLogOutDisconnectAndCleanUpOnQuit()
+    {
+        string log = Logged("wait 0.2", "click SfsConnectButton", "wait 0.1", "click SfsToolLoginButton", "wait 0.1",
+            "click SfsSwitchZoneButton", "wait 0.1", "click SfsLogoutButton", "wait 0.1", "click SfsDisconnectButton", "wait 0.1");
+        Assert.Matches("(?s)connect.*LoginRequest user=sfsTester zone=TeenPatti.*sfsTester LogoutRequest"
+            + ".*LoginRequest user=sfsTester zone=TeenPatti.*sfsTester LogoutRequest.*disconnect", log);
+        Assert.False(SFS.connected);
+
+        Run("click SfsConnectButton", "wait 0.1", "click SfsToolLoginButton", "wait 0.1");
+        Assert.Equal("sfsTester", SFS.sfs.MySelf.Name);
+        Assert.Matches("(?s)> quit.*sfsTester LogoutRequest.*\\(guest\\) disconnect.*server stopped", Logged("quit"));
+    }
+
+    [Fact]
+    public void RoomJoinCreatesAMissingRoomThenJoinsAndLeaves()
+    {
+        Run("wait 0.2", "click SfsConnectButton", "wait 0.1", "click SfsToolLoginButton", "wait 0.1");
+        string log = Logged("click SfsJoinRoomButton", "wait 0.1");
+        Assert.Contains("CreateRoomRequest room=TestRoom maxUsers=40 group=TestGroup", log);
+        Assert.Null(SFS.lastJoinedRoom);
+
+        Run("click SfsJoinRoomButton", "wait 0.1");
+        Assert.Equal("TestRoom", SFS.lastJoinedRoom.Name);
+        Run("click SfsLeaveRoomButton", "wait 0.1");
+        Assert.Null(SFS.lastJoinedRoom);
+    }
+
+    [Fact]
+    public void WrapperCarriesSfsDataTypedBothWays()
+    {
+        SFSObject reply = null;
+        SFSObject boots = null;
+        SFS.Connect(() =>
+        {
+            var data = new SFSObject();
+            data.PutInt("version", 7);
+            SFS.Login("carol", "pw", GameInfo.lobbyZone, data, d => reply = d, null);
+        }, null);
+        Assert.Contains("version (Int32): 7", Logged("wait 0.1"));
+        Assert.Equal(10000, reply.GetDouble("currentBalance"));
+
+        SFS.CallExtension("VIPBoots", new SFSObject(), (d, room) => boots = d, null);
+        Run("wait 0.1");
+        Assert.Equal(5000f, boots.GetFloat("vipBoot2"));
+        Assert.True(boots.GetBool("vipBoot2Active"));
+    }
+}
