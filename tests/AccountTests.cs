@@ -7,13 +7,6 @@ using static UsersStatics.Messages;
 /// </summary>
 public class AccountTests : StartTest
 {
-    string SignUp(string name)
-    {
-        return Run("wait 0.3", "type NewUsernameInput " + name, "type EmailInput " + name + "@example.com",
-            "type NewPasswordInput secret1", "type ConfirmPasswordInput secret1", "click AgreeTermsToggle",
-            "click SignupButton", "wait 0.2", "type VerifyCodeInput 123456", "click VerifyEmailButton", "wait 0.5", "show");
-    }
-
     [Fact]
     public void RetryConnectsOnceTheServerIsUpThroughTheIpLookup()
     {

@@ -17,31 +17,6 @@ public abstract class ProfileStartTest : StartTest, IDisposable
         AdsStandIn.Interrupt = false;
     }
 
-    protected void SignUp(string name = "alice")
-    {
-        Run("wait 0.5", "type NewUsernameInput " + name, "type EmailInput " + name + "@example.com",
-            "type NewPasswordInput secret1", "type ConfirmPasswordInput secret1", "click AgreeTermsToggle",
-            "click SignupButton", "wait 0.3", "type VerifyCodeInput 123456", "click VerifyEmailButton", "wait 0.5");
-    }
-
-    /// <summary>
-    /// What the commands printed, followed by what the device printed meanwhile.
-    /// </summary>
-    protected string Device(params string[] commands)
-    {
-        TextWriter console = Console.Out;
-        StringWriter device = new StringWriter();
-        Console.SetOut(device);
-        try
-        {
-            return Run(commands) + device;
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-    }
-
     /// <summary>
     /// A new process reads the vibration setting afresh and starts with sound on.
     /// </summary>
@@ -80,7 +55,7 @@ public class ProfileTests : ProfileStartTest
     public void PasswordFieldChecksToast(string old, string pass, string confirm, string toast)
     {
         SignUp();
-        string shown = Device("click ProfileButton", "click ChangePasswordButton", "type OldPasswordInput " + old,
+        string shown = Logged("click ProfileButton", "click ChangePasswordButton", "type OldPasswordInput " + old,
             "type NewPasswordInput " + pass, "type ConfirmNewPasswordInput " + confirm, "click UpdatePasswordButton", "show");
         Assert.Contains("Toast/View/Text \"" + toast + "\"", shown);
         Assert.DoesNotContain("photon request 51 0 8", shown);
@@ -107,14 +82,13 @@ public class ProfileTests : ProfileStartTest
     [Fact]
     public void LogsOutOfPhotonAndSmartFoxToTheLoginScreen()
     {
-        Assert.Contains("UsernameText \"bob\"", Run("wait 0.5", "type SfsUsernameInput bob", "type SfsPasswordInput pw1",
-            "click SfsLoginButton", "wait 1", "show"));
+        Assert.Contains("UsernameText \"bob\"", SfsLogin());
 
-        string login = Device("click ProfileButton", "click LogoutButton");
+        string login = Logged("click ProfileButton", "click LogoutButton");
         Assert.Equal("", UserInfo.username);
         Assert.Equal(0, UserInfo.balance);
 
-        login += Device("wait 0.5", "show");
+        login += Logged("wait 0.5", "show");
         Assert.Contains("Canvas/Screens/LoginScreen/Login/LoginForm", login);
         Assert.DoesNotContain("Screens/LobbyScreen/Lobby", login);
         Assert.Contains("[sfs] bob LogoutRequest", login);
@@ -186,7 +160,7 @@ public class ProfileTests : ProfileStartTest
         Assert.Contains("PopUp/Title \"Update Available!\"", Run("wait 0.3", "focus", "wait 0.5", "show"));
 
         string path = Path.Combine(Application.persistentDataPath, "TeenPatti.apk");
-        string done = Device("click Button", "wait 1.3", "show");
+        string done = Logged("click Button", "wait 1.3", "show");
         Assert.Contains("PopUp/Title \"Download Complete!\"", done);
         Assert.Contains("Application.OpenURL: file://" + path, done);
         Assert.Equal("apk 2", File.ReadAllText(path));

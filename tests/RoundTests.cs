@@ -127,8 +127,8 @@ public class RoundTests : TableTest
     [InlineData("ClassicButton", "TableBackground_s1")]
     public void ThemeFollowsTheBoot(string button, string background)
     {
-        Run("wait 0.3", "type SfsUsernameInput vic", "type SfsPasswordInput pw1", "click SfsLoginButton", "wait 1",
-            "click VipGamesButton");
+        SfsLogin("vic");
+        Run("click VipGamesButton");
         string table = Run("click " + button, "wait 0.3", "show");
         Assert.Contains("Backgrounds/" + background, table);
         Assert.Single(table.Split('\n'), l => l.Contains("Backgrounds/TableBackground"));
@@ -137,7 +137,7 @@ public class RoundTests : TableTest
     [Fact]
     public void ChosenThemeIsKept()
     {
-        Lobby();
+        SignUp();
         string chosen = Run("click ClassicButton", "wait 0.3", "click ThemeButton_s2", "click ThemeButton_v1", "show");
         Assert.Contains("Toast/View/Text \"Not Available\"", chosen);
         Assert.Contains("Backgrounds/TableBackground_s2", chosen);

@@ -16,7 +16,7 @@ public class SettingsTests : ProfileStartTest
         NewProcess();
         Restart();
         SignUp();
-        string restored = Device("click SettingsButton", "show");
+        string restored = Logged("click SettingsButton", "show");
         Assert.Contains("SoundButton/Off", restored);
         Assert.Contains("VibrationButton/Off", restored);
         Assert.Contains("ChatButton/Off", restored);
@@ -24,11 +24,11 @@ public class SettingsTests : ProfileStartTest
         Assert.Contains("VibrationSwitch/Off \"Vibration Off\"", restored);
         Assert.DoesNotContain("Handheld vibrates", restored);
 
-        string switchedOn = Device("click VibrationToggle", "show");
+        string switchedOn = Logged("click VibrationToggle", "show");
         Assert.Contains("VibrationSwitch/On \"Vibration On\"", switchedOn);
         Assert.Contains("Handheld vibrates", switchedOn);
 
-        Assert.DoesNotContain("AudioSource plays BootCollection", Device("click ClassicButton", "wait 0.5", Boot, "wait 0.1"));
+        Assert.DoesNotContain("AudioSource plays BootCollection", Logged("click ClassicButton", "wait 0.5", Boot, "wait 0.1"));
     }
 
     [Fact]
@@ -36,11 +36,11 @@ public class SettingsTests : ProfileStartTest
     {
         NewProcess();
         SignUp();
-        string shown = Device("click SettingsButton", "show");
+        string shown = Logged("click SettingsButton", "show");
         Assert.Contains("SoundButton/On", shown);
         Assert.Contains("VibrationToggle toggle=on", shown);
         Assert.Contains("VibrationSwitch/On \"Vibration On\"", shown);
         Assert.Contains("Handheld vibrates", shown);
-        Assert.Contains("AudioSource plays BootCollection", Device("click ClassicButton", "wait 0.5", Boot, "wait 0.1"));
+        Assert.Contains("AudioSource plays BootCollection", Logged("click ClassicButton", "wait 0.5", Boot, "wait 0.1"));
     }
 }

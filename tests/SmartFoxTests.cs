@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using Sfs2X.Entities.Data;
 using UnityEngine;
@@ -15,30 +14,6 @@ public class SmartFoxTests : StartTest
     {
         // A new start is a new app: the boots VipGamesMenu keeps for the app's life are not loaded.
         typeof(VipGamesMenu).GetField("bootsData", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-    }
-
-    /// <summary>
-    /// Runs the commands and returns their output followed by what the servers and Debug.Log wrote.
-    /// </summary>
-    string Logged(params string[] commands)
-    {
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            return Run(commands) + log;
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-    }
-
-    string SfsLogin()
-    {
-        // The first web request of a run can take most of a second.
-        return Run("wait 0.2", "type SfsUsernameInput bob", "type SfsPasswordInput pw1", "click SfsLoginButton", "wait 1", "show");
     }
 
     [Fact]
@@ -118,9 +93,7 @@ public class SmartFoxTests : StartTest
     public void VipBootsFailWithoutSmartFox()
     {
         // The Photon sign-up logs in and opens the lobby without a SmartFox login.
-        string lobby = Run("wait 0.2", "type NewUsernameInput alice", "type EmailInput alice@example.com",
-            "type NewPasswordInput secret1", "type ConfirmPasswordInput secret1", "click AgreeTermsToggle",
-            "click SignupButton", "wait 0.3", "type VerifyCodeInput 123456", "click VerifyEmailButton", "wait 0.5", "show");
+        string lobby = SignUp();
         Assert.Contains("UsernameText \"alice\"", lobby);
         Assert.Contains("Toast/View/Text \"Failed to load VIP games!\"", lobby);
         Assert.Contains("VipGamesButton button interactable=false", lobby);

@@ -7,9 +7,7 @@ public class StartTests : StartTest
     {
         Assert.Contains("Canvas/Screens/LoginScreen/Login", Run("wait 0.5", "show"));
 
-        string lobby = Run("type NewUsernameInput alice", "type EmailInput alice@example.com",
-            "type NewPasswordInput secret1", "type ConfirmPasswordInput secret1", "click AgreeTermsToggle",
-            "click SignupButton", "wait 0.3", "type VerifyCodeInput 123456", "click VerifyEmailButton", "wait 0.5", "show");
+        string lobby = SignUp();
         Assert.Contains("UserInfo/UsernameText \"alice\"", lobby);
         Assert.Contains("UserInfo/UserBalanceText \"10,000\"", lobby);
         Assert.DoesNotContain("Screens/LoginScreen/Login", lobby);

@@ -11,16 +11,9 @@ public abstract class TableTest : StartTest
     protected const string Players = "photon 172 1 1 0=int[]:1,3 1=string[]:bob,alice 2=double[]:500,10000 "
         + "3=bool[]:false,false 4=bool[]:false,false 5=string[]:1,0";
 
-    protected void Lobby()
-    {
-        Run("wait 0.3", "type NewUsernameInput alice", "type EmailInput alice@example.com",
-            "type NewPasswordInput secret1", "type ConfirmPasswordInput secret1", "click AgreeTermsToggle",
-            "click SignupButton", "wait 0.2", "type VerifyCodeInput 123456", "click VerifyEmailButton", "wait 0.4");
-    }
-
     protected void Seated()
     {
-        Lobby();
+        SignUp();
         Run("click ClassicButton", "wait 0.3", "click TakeSeatButton3", "wait 0.1", Players, "wait 0.1");
     }
 
@@ -48,7 +41,7 @@ public class TableTests : TableTest
     [InlineData("MuflisButton", "Muflis")]
     public void QuickMatchOpensATableOfTheMode(string button, string mode)
     {
-        Lobby();
+        SignUp();
         string table = Run("click " + button, "wait 0.3", "show");
         Assert.Contains("TableNameText \"" + mode + " #1\"", table);
         Assert.Contains("GameplayModeText \"" + mode + "\"", table);
@@ -57,7 +50,7 @@ public class TableTests : TableTest
     [Fact]
     public void CreatesAPrivateTableAndJoinsItByName()
     {
-        Lobby();
+        SignUp();
         string created = Run("click PrivateTableButton", "type CreateTableNameInput friends", "type BootAmountInput 500",
             "type GameModeInput Muflis", "click CreatePrivateTableButton", "wait 0.3", "show");
         Assert.Contains("TableNameText \"friends\"", created);
@@ -77,7 +70,7 @@ public class TableTests : TableTest
     [InlineData("JoinTableNameInput", "nosuch", "JoinPrivateTableButton", "Table not found!")]
     public void PrivateTableErrorsToast(string field, string text, string button, string toast)
     {
-        Lobby();
+        SignUp();
         string lobby = Run("click PrivateTableButton", "type " + field + " " + text, "click " + button, "wait 0.2", "show");
         Assert.Contains("Toast/View/Text \"" + toast + "\"", lobby);
         Assert.Contains("PrivateTablePanel/JoinPrivateTableButton", lobby);
@@ -86,7 +79,7 @@ public class TableTests : TableTest
     [Fact]
     public void JoinShowsTheTableWithTheLocalPlayerAtSeatZero()
     {
-        Lobby();
+        SignUp();
         string joined = Run("click ClassicButton", "wait 0.3", "show");
         Assert.Contains("TableBootText \"100\"", joined);
         Assert.Contains("Notifier/Text \"Room Joined!\"", joined);
@@ -117,7 +110,7 @@ public class TableTests : TableTest
     [Fact]
     public void TakeSeatButtonsShowWhileASeatIsFreeAndNoneIsMine()
     {
-        Lobby();
+        SignUp();
         string others = Run("click ClassicButton", "wait 0.3",
             "photon 172 1 1 0=int[]:1 1=string[]:bob 2=double[]:500 3=bool[]:false 4=bool[]:false 5=string[]:1", "wait 0.1", "show");
         Assert.Contains("Seat0/SeatIsEmptyObject/TakeSeatButton0", others);
@@ -133,7 +126,7 @@ public class TableTests : TableTest
     [Fact]
     public void SwitchTableFindsAnotherTableAndLeaveGoesToTheLobby()
     {
-        Lobby();
+        SignUp();
         Run("click ClassicButton", "wait 0.3");
         string switched = Requests("click SwitchTableButton", "wait 0.3");
         Assert.Contains("photon request 172 1 253", switched);
@@ -154,8 +147,8 @@ public class TableTests : TableTest
     [Fact]
     public void VipItemFindsATableAtItsBootWhenUnlocked()
     {
-        string locked = Run("wait 0.3", "type SfsUsernameInput vic", "type SfsPasswordInput pw1", "click SfsLoginButton",
-            "wait 1", "click VipGamesButton", "click VipGame3", "show");
+        SfsLogin("vic");
+        string locked = Run("click VipGamesButton", "click VipGame3", "show");
         Assert.Contains("Toast/View/Text \"Not available!\"", locked);
 
         string request = Requests("click VipGame2", "wait 0.3");
