@@ -18,7 +18,7 @@ public class SFS : MonoBehaviour
     public static int port = 9933;
 
     public static SmartFox sfs = new SmartFox();
-    public static bool connected;
+    public static bool connected { get { return sfs.IsConnected; } }
     public static Room lastJoinedRoom { get { return sfs.LastJoinedRoom; } }
 
     /// <summary>
@@ -93,11 +93,9 @@ public class SFS : MonoBehaviour
         EnsureHelper();
         if (!sfs.IsConnected)
         {
-            connected = false;
             done?.Invoke();
             return;
         }
-        connected = false;
         onDisconnect = done;
         sfs.Disconnect();
     }
@@ -202,12 +200,11 @@ public class SFS : MonoBehaviour
 
     static void OnConnection(BaseEvent evt)
     {
-        connected = (bool)evt.Params["success"];
         Action ok = onConnect;
         Action<string> fail = onConnectFail;
         onConnect = null;
         onConnectFail = null;
-        if (connected)
+        if ((bool)evt.Params["success"])
         {
             ok?.Invoke();
         }
@@ -219,7 +216,6 @@ public class SFS : MonoBehaviour
 
     static void OnConnectionLost(BaseEvent evt)
     {
-        connected = false;
         Action done = onDisconnect;
         onDisconnect = null;
         // Calls still waiting for an answer will not get one.
