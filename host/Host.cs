@@ -18,12 +18,12 @@ public static class Host
     public static WebServerStandIn web;
     public static TextWriter output = Console.Out;
 
-    static readonly Stopwatch clock = new Stopwatch();
+    static readonly Stopwatch clock = Stopwatch.StartNew();
     static double lastFrame;
 
     /// <summary>
     /// Starts the stand-ins, registers the scenes and loads the lobby, as Unity loads the first
-    /// scene.
+    /// scene; after the first frame the application has focus.
     /// </summary>
     public static void Start()
     {
@@ -45,6 +45,7 @@ public static class Host
         clock.Restart();
         lastFrame = 0;
         Engine.Step(0f);
+        Engine.SendMessageToAll("OnApplicationFocus", true);
     }
 
     public static void Stop()
@@ -59,7 +60,8 @@ public static class Host
     }
 
     /// <summary>
-    /// One frame of real time, at about 60 frames a second.
+    /// One frame of real time, at about 60 frames a second; like Unity's maximumDeltaTime, a frame
+    /// counts a third of a second at most.
     /// </summary>
     public static void Frame()
     {
@@ -70,7 +72,7 @@ public static class Host
             Thread.Sleep(TimeSpan.FromSeconds(wait));
             now = clock.Elapsed.TotalSeconds;
         }
-        Engine.Step((float)(now - lastFrame));
+        Engine.Step((float)Math.Min(now - lastFrame, 1.0 / 3));
         lastFrame = now;
     }
 

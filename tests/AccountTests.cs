@@ -10,7 +10,7 @@ public class AccountTests : StartTest
     [Fact]
     public void RetryConnectsOnceTheServerIsUpThroughTheIpLookup()
     {
-        string down = Run("photon down", "wait 0.3", "show");
+        string down = Run("photon down", "step 0.3", "show");
         Assert.Contains("PopUp/Title \"Oops!\"", down);
         Assert.Contains("PopUp/Button/Label \"Retry\"", down);
         Assert.Contains("LoginForm/LoginButton button interactable=false", down);
@@ -18,7 +18,7 @@ public class AccountTests : StartTest
         // Only the web stand-in's getip file knows the address now.
         LobbyScene.Connection.config.ip = "unknown";
         LobbyScene.Connection.config.getIpUrl = WebServices.baseUrl + "getip";
-        string up = Run("photon up", "click PopUp/Button", "wait 1", "show");
+        string up = Run("photon up", "click PopUp/Button", "until LoginForm/LoginButton button sprite", "show");
         Assert.DoesNotContain("Oops!", up);
         Assert.Contains("LoginForm/LoginButton button sprite", up);
     }
@@ -27,16 +27,16 @@ public class AccountTests : StartTest
     public void ADroppedConnectionReturnsToLoginAndFocusReconnects()
     {
         SignUp("bob");
-        string dropped = Run("photon down", "wait 0.3", "show");
+        string dropped = Run("photon down", "step 0.3", "show");
         Assert.Contains("LoginScreen/Login/LoginForm", dropped);
         Assert.DoesNotContain("LobbyScreen/Lobby", dropped);
 
-        string back = Run("photon up", "focus", "wait 0.3", "show");
+        string back = Run("photon up", "focus", "step 0.3", "show");
         Assert.Contains("LoginForm/LoginButton button sprite", back);
 
         // The name is taken now.
         string taken = Run("type NewUsernameInput bob", "type EmailInput b@example.com", "type NewPasswordInput secret1",
-            "type ConfirmPasswordInput secret1", "click AgreeTermsToggle", "click SignupButton", "wait 0.2", "show");
+            "type ConfirmPasswordInput secret1", "click AgreeTermsToggle", "click SignupButton", "step 0.2", "show");
         Assert.Contains("Toast/View/Text \"This username is already taken\"", taken);
         Assert.DoesNotContain("VerifyEmailPanel", taken);
     }
@@ -44,13 +44,13 @@ public class AccountTests : StartTest
     [Fact]
     public void SignsUpWithTheEmailCodeThenLogsIn()
     {
-        string panel = Run("wait 0.3", "type NewUsernameInput bob", "type EmailInput bob@example.com",
+        string panel = Run("step 0.3", "type NewUsernameInput bob", "type EmailInput bob@example.com",
             "type NewPasswordInput secret1", "type ConfirmPasswordInput secret1", "click AgreeTermsToggle",
-            "click SignupButton", "wait 0.2", "type VerifyCodeInput 12345", "click VerifyEmailButton", "show");
+            "click SignupButton", "step 0.2", "type VerifyCodeInput 12345", "click VerifyEmailButton", "show");
         Assert.Contains("VerifyEmailPanel/VerifyCodeInput", panel);
         Assert.Contains("Toast/View/Text \"Verification code is at least 6 characters\"", panel);
 
-        string lobby = Run("type VerifyCodeInput 123456", "click VerifyEmailButton", "wait 0.5", "show");
+        string lobby = Run("type VerifyCodeInput 123456", "click VerifyEmailButton", "step 0.5", "show");
         Assert.Contains("UserInfo/UsernameText \"bob\"", lobby);
         Assert.DoesNotContain("LoginScreen/Login", lobby);
     }
@@ -71,12 +71,12 @@ public class AccountTests : StartTest
         "EmailInput bob@example.com", "NewPasswordInput secret1", "ConfirmPasswordInput secret1")]
     public void FieldChecksToastAndSendNothing(string button, string toast, params string[] fields)
     {
-        Run("wait 0.3");
+        Run("step 0.3");
         foreach (string field in fields)
         {
             Run("type " + field);
         }
-        Assert.Contains("Toast/View/Text \"" + toast + "\"", Run("click " + button, "wait 0.2", "show"));
+        Assert.Contains("Toast/View/Text \"" + toast + "\"", Run("click " + button, "step 0.2", "show"));
         Assert.Empty(Host.photon.Log);
     }
 
@@ -84,17 +84,17 @@ public class AccountTests : StartTest
     public void LogsInRemembersTheUserAndRejectsAWrongPassword()
     {
         SignUp("bob");
-        Run("photon down", "wait 0.2", "photon up", "click PopUp/Button", "wait 0.3");
-        string failed = Run("type PasswordInput wrong99", "click LoginButton", "wait 0.3", "show");
+        Run("photon down", "step 0.2", "photon up", "click PopUp/Button", "step 0.3");
+        string failed = Run("type PasswordInput wrong99", "click LoginButton", "step 0.3", "show");
         Assert.Contains("PopUp/Title \"Login Failed!\"", failed);
         Assert.Contains("PopUp/Message \"Wrong username or password\"", failed);
 
-        string lobby = Run("click PopUp/Button", "type PasswordInput secret1", "click LoginButton", "wait 0.3", "show");
+        string lobby = Run("click PopUp/Button", "type PasswordInput secret1", "click LoginButton", "step 0.3", "show");
         Assert.Contains("UserInfo/UsernameText \"bob\"", lobby);
         Assert.DoesNotContain("Canvas/PopUp", lobby);
 
         Restart();
-        string again = Run("wait 0.2", "show");
+        string again = Run("step 0.2", "show");
         Assert.Contains("LoginForm/UsernameInput input=\"bob\"", again);
         Assert.Contains("LoginForm/PasswordInput input=\"secret1\"", again);
     }
@@ -105,7 +105,7 @@ public class AccountTests : StartTest
         Assert.Contains("UserEmailText \"bob@example.com\"", SignUp("bob"));
         string pushed = Run("photon 51 0 3 0=bool:true 1=string: 2=string: 3=string:4 4=string:new@example.com",
             "photon 51 0 6 2=int:3 3=int:150 4=int:300 5=int:100 6=int:12 7=int:5",
-            "photon 51 0 7 2=double:2500", "wait 0.1", "show");
+            "photon 51 0 7 2=double:2500", "step 0.1", "show");
         string[] shown =
         {
             "UsernameText \"bob\"", "UserEmailText \"new@example.com\"", "UserAvatarImage sprite=avatar4",
@@ -122,14 +122,14 @@ public class AccountTests : StartTest
     [Fact]
     public void AwaitedMessageTakesOnlyItsReplyWithSuccessAndMessage()
     {
-        Run("wait 0.3");
+        Run("step 0.3");
         var replies = new List<string>();
         // Pushes of another component, code and instance come before the server's reply.
         Run("photon 171 9 3 0=bool:true 1=string:lobby 2=string: 3=string: 4=string:",
             "photon 51 9 9 0=bool:true 1=string:code", "photon 51 8 3 0=bool:true 1=string:instance 2=string: 3=string: 4=string:");
         new AwaitedServerMessage<ProfileUpdate>(51, 9, new ProfileDetailsRequest { username = "bob" },
             (ok, message, reply) => replies.Add(ok + " " + message + " " + reply.message));
-        Run("wait 0.1", "photon 51 9 3 0=bool:true 1=string:again 2=string: 3=string: 4=string:", "wait 0.1");
+        Run("step 0.1", "photon 51 9 3 0=bool:true 1=string:again 2=string: 3=string: 4=string:", "step 0.1");
         Assert.Equal(new[] { "False Not logged in Not logged in" }, replies);
     }
 }

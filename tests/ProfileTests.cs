@@ -41,7 +41,7 @@ public class ProfileTests : ProfileStartTest
     public void ChangesTheAvatar()
     {
         SignUp();
-        string shown = Run("click ProfileButton", "click Avatar3", "click UpdateProfileButton", "wait 0.3", "show");
+        string shown = Run("click ProfileButton", "click Avatar3", "click UpdateProfileButton", "step 0.3", "show");
         Assert.Contains("Toast/View/Text \"Avatar updated!\"", shown);
         Assert.Contains("UserInfo/UserAvatarImage sprite=avatar3", shown);
         Assert.Contains("Avatars/Avatar3 toggle=on", shown);
@@ -66,16 +66,16 @@ public class ProfileTests : ProfileStartTest
     {
         SignUp();
         string wrong = Run("click ProfileButton", "click ChangePasswordButton", "type OldPasswordInput wrong",
-            "type NewPasswordInput newpass", "type ConfirmNewPasswordInput newpass", "click UpdatePasswordButton", "wait 0.3", "show");
+            "type NewPasswordInput newpass", "type ConfirmNewPasswordInput newpass", "click UpdatePasswordButton", "step 0.3", "show");
         Assert.Contains("Toast/View/Text \"Old password is incorrect\"", wrong);
 
-        string changed = Run("type OldPasswordInput secret1", "click UpdatePasswordButton", "wait 0.3", "show");
+        string changed = Run("type OldPasswordInput secret1", "click UpdatePasswordButton", "step 0.3", "show");
         Assert.Contains("Toast/View/Text \"Password updated!\"", changed);
         Assert.DoesNotContain("ChangePasswordPanel/", changed);
         Assert.Contains("OldPasswordInput input=\"\"", Run("click ChangePasswordButton", "show"));
 
-        string lobby = Run("click LogoutButton", "wait 0.5", "type UsernameInput alice", "type PasswordInput newpass",
-            "click LoginButton", "wait 0.5", "show");
+        string lobby = Run("click LogoutButton", "step 0.5", "type UsernameInput alice", "type PasswordInput newpass",
+            "click LoginButton", "step 0.5", "show");
         Assert.Contains("UserInfo/UsernameText \"alice\"", lobby);
     }
 
@@ -88,7 +88,7 @@ public class ProfileTests : ProfileStartTest
         Assert.Equal("", UserInfo.username);
         Assert.Equal(0, UserInfo.balance);
 
-        login += Logged("wait 0.5", "show");
+        login += Logged("step 0.5", "show");
         Assert.Contains("Canvas/Screens/LoginScreen/Login/LoginForm", login);
         Assert.DoesNotContain("Screens/LobbyScreen/Lobby", login);
         Assert.Contains("[sfs] bob LogoutRequest", login);
@@ -101,11 +101,11 @@ public class ProfileTests : ProfileStartTest
         SignUp();
         Assert.Contains("DailyRewardButton clickable", Run("click RewardsButton", "show"));
 
-        string credited = Run("click DailyRewardButton", "wait 0.3", "show");
+        string credited = Run("click DailyRewardButton", "step 0.3", "show");
         Assert.Contains("PopUp/Message \"100 chips will be credited to your account.\"", credited);
         Assert.Contains("UserBalanceText \"10,100\"", credited);
 
-        string again = Run("click Button", "click CloseRewardsButton", "click RewardsButton", "click DailyRewardButton", "wait 0.3", "show");
+        string again = Run("click Button", "click CloseRewardsButton", "click RewardsButton", "click DailyRewardButton", "step 0.3", "show");
         Assert.Contains("RewardsPanel/DailyRewardButton", again);
         Assert.DoesNotContain("DailyRewardButton clickable", again);
         Assert.Contains("UserBalanceText \"10,100\"", again);
@@ -131,7 +131,7 @@ public class ProfileTests : ProfileStartTest
         Assert.Contains("RewardVideoButton clickable", Run("click RewardsButton", "show"));
 
         AdsStandIn.Interrupt = true;
-        string interrupted = Run("click RewardVideoButton", "wait 0.3", "show");
+        string interrupted = Run("click RewardVideoButton", "step 0.3", "show");
         Assert.Contains("Toast/View/Text \"Video was interrupted!\"", interrupted);
         Assert.DoesNotContain("RewardVideoButton clickable", interrupted);
         Assert.Contains("UserBalanceText \"10,000\"", interrupted);
@@ -139,29 +139,38 @@ public class ProfileTests : ProfileStartTest
         // The next ad is requested 15 seconds after one closes.
         AdsStandIn.Interrupt = false;
         Engine.Run(15f);
-        Assert.Contains("RewardVideoButton clickable", Run("wait 0.1", "show"));
+        Assert.Contains("RewardVideoButton clickable", Run("step 0.1", "show"));
 
-        string finished = Run("click RewardVideoButton", "wait 0.5", "show");
+        string finished = Run("click RewardVideoButton", "step 0.5", "show");
         Assert.Contains("UserBalanceText \"10,250\"", finished);
         Assert.DoesNotContain("PopUp/", finished);
-        Assert.Contains("PopUp/Message \"250 chips will be credited to your account.\"", Run("wait 0.7", "show"));
+        Assert.Contains("PopUp/Message \"250 chips will be credited to your account.\"", Run("step 0.7", "show"));
 
         AdsStandIn.FailToLoad = true;
         Engine.Run(15f);
-        Assert.DoesNotContain("RewardVideoButton clickable", Run("wait 0.1", "show"));
+        Assert.DoesNotContain("RewardVideoButton clickable", Run("step 0.1", "show"));
+    }
+
+    /// <summary>
+    /// Lets the start's own version check finish, then makes the app out of date again.
+    /// </summary>
+    static void CheckedAtStart()
+    {
+        RunUntil(() => !Engine.Show().Contains("Checking for updates..."));
+        AutoUpdate.upToDate = false;
     }
 
     [Fact]
     public void AutoUpdateDownloadsANewerVersionAndOpensIt()
     {
-        AutoUpdate.upToDate = false;
+        CheckedAtStart();
         Host.web.AppVersion = 2;
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "web", "TeenPatti.apk"), "apk 2");
-        Assert.Contains("PopUp/Title \"Update Available!\"", Run("wait 0.3", "focus", "wait 0.5", "show"));
+        Assert.Contains("PopUp/Button/Label \"Download\"", Run("focus", "until Update Available!", "show"));
 
         string path = Path.Combine(Application.persistentDataPath, "TeenPatti.apk");
-        string done = Logged("click Button", "wait 1.3", "show");
-        Assert.Contains("PopUp/Title \"Download Complete!\"", done);
+        string done = Logged("click Button", "until Download Complete!", "show");
+        Assert.Contains("PopUp/Message \"Please install to continue.\"", done);
         Assert.Contains("Application.OpenURL: file://" + path, done);
         Assert.Equal("apk 2", File.ReadAllText(path));
     }
@@ -169,17 +178,16 @@ public class ProfileTests : ProfileStartTest
     [Fact]
     public void AutoUpdateRetriesAFailedCheckUntilUpToDate()
     {
-        AutoUpdate.upToDate = false;
+        CheckedAtStart();
         string web = WebServices.baseUrl;
         WebServices.baseUrl = "http://127.0.0.1:9/";
-        string failed = Run("wait 0.3", "focus", "wait 0.5", "show");
-        Assert.Contains("PopUp/Title \"Oops!\"", failed);
-        Assert.Contains("PopUp/Button/Label \"Retry\"", failed);
+        Assert.Contains("PopUp/Button/Label \"Retry\"", Run("focus", "until Oops!", "show"));
 
         WebServices.baseUrl = web;
-        string checkedAgain = Run("click Button", "wait 0.5", "focus", "show");
+        Run("click Button");
+        RunUntil(() => AutoUpdate.upToDate);
+        string checkedAgain = Run("focus", "show");
         Assert.DoesNotContain("PopUp/", checkedAgain);
         Assert.DoesNotContain("Checking for updates...", checkedAgain);
-        Assert.True(AutoUpdate.upToDate);
     }
 }

@@ -1,9 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -42,20 +40,6 @@ public class RestApiTests : IDisposable
         Directory.Delete(folder, true);
     }
 
-    // Steps frames as real time passes until done or the deadline.
-    static void RunUntil(Func<bool> done, double seconds = 5)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        double last = 0;
-        while (!done() && watch.Elapsed.TotalSeconds < seconds)
-        {
-            Thread.Sleep(10);
-            double now = watch.Elapsed.TotalSeconds;
-            Engine.Step((float)(now - last));
-            last = now;
-        }
-    }
-
     static WWWForm Form(string password)
     {
         WWWForm form = new WWWForm();
@@ -71,7 +55,7 @@ public class RestApiTests : IDisposable
         new RestAPI.Get(WebServices.baseUrl + "hello.txt", s => got = s);
         new RestAPI.Post(WebServices.baseUrl + WebServices.passEncrypt, Form("abc"), s => posted = s);
         new RestAPI.Post<RestAPI.EncryptedPassword.ReponseFormat>(WebServices.baseUrl + WebServices.passEncrypt, Form("abc"), r => typed = r);
-        RunUntil(() => got != null && posted != null && typed != null);
+        StartTest.RunUntil(() => got != null && posted != null && typed != null);
 
         Assert.Equal("hello", got);
         Assert.Contains(Crypton.ComputeSha256Hash("abc"), posted);
@@ -94,7 +78,7 @@ public class RestApiTests : IDisposable
         {
             new RestAPI.Post(url, Form("abc"), s => success = true, e => error = e);
         }
-        RunUntil(() => error != null);
+        StartTest.RunUntil(() => error != null);
 
         Assert.Equal("HTTP/1.1 404 Not Found", error);
         Assert.False(success);
@@ -105,7 +89,7 @@ public class RestApiTests : IDisposable
     {
         string pass = null, error = null;
         new RestAPI.EncryptedPassword(WebServices.baseUrl + WebServices.passEncrypt, "secret", s => pass = s, e => error = e);
-        RunUntil(() => pass != null);
+        StartTest.RunUntil(() => pass != null);
         Engine.Run(6);
 
         Assert.Equal(Crypton.ComputeSha256Hash("secret"), pass);
@@ -117,7 +101,7 @@ public class RestApiTests : IDisposable
     {
         string error = null;
         new RestAPI.EncryptedPassword(WebServices.baseUrl + WebServices.passEncrypt, "", null, e => error = e);
-        RunUntil(() => error != null);
+        StartTest.RunUntil(() => error != null);
 
         Assert.Equal("WebServiceFailure", error);
     }
@@ -129,12 +113,15 @@ public class RestApiTests : IDisposable
         string pass = null, error = null;
         int failures = 0;
         new RestAPI.EncryptedPassword(WebServices.baseUrl + WebServices.passEncrypt, "secret", s => pass = s, e => { error = e; failures++; });
+        // Sent after the first and delayed as long, so the first reply is in once this one is.
+        WWW later = new WWW(WebServices.baseUrl + WebServices.passEncrypt, Form("secret"));
         Engine.Run(4.9f);
         Assert.Null(error);
         Engine.Run(0.2f);
         Assert.Equal("WebService Timeout", error);
 
-        RunUntil(() => pass != null, 2);
+        StartTest.RunUntil(() => later.isDone);
+        Engine.Step(0.1f);
         Assert.Null(pass);
         Assert.Equal(1, failures);
     }
@@ -145,7 +132,7 @@ public class RestApiTests : IDisposable
         Image image = new GameObject("Avatar").AddComponent<Image>();
         image.enabled = false;
         new DownloadImage.ToUIImage(WebServices.baseUrl + "face.png", image);
-        RunUntil(() => image.sprite != null);
+        StartTest.RunUntil(() => image.sprite != null);
 
         Assert.True(image.enabled);
         Assert.Equal(new Rect(0, 0, 3, 2), image.sprite.rect);
@@ -157,7 +144,7 @@ public class RestApiTests : IDisposable
         string url = WebServices.baseUrl + "face.png";
         Material first = new Material(), second = new Material();
         new DownloadImage.ToMaterial(url, first);
-        RunUntil(() => first.mainTexture != null);
+        StartTest.RunUntil(() => first.mainTexture != null);
         Assert.Equal(3, first.mainTexture.width);
 
         // No frame passes: only the cache can give the texture now.

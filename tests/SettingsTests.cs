@@ -28,7 +28,7 @@ public class SettingsTests : ProfileStartTest
         Assert.Contains("VibrationSwitch/On \"Vibration On\"", switchedOn);
         Assert.Contains("Handheld vibrates", switchedOn);
 
-        Assert.DoesNotContain("AudioSource plays BootCollection", Logged("click ClassicButton", "wait 0.5", Boot, "wait 0.1"));
+        Assert.DoesNotContain("AudioSource plays BootCollection", Logged("click ClassicButton", "step 0.5", Boot, "step 0.1"));
     }
 
     [Fact]
@@ -41,6 +41,6 @@ public class SettingsTests : ProfileStartTest
         Assert.Contains("VibrationToggle toggle=on", shown);
         Assert.Contains("VibrationSwitch/On \"Vibration On\"", shown);
         Assert.Contains("Handheld vibrates", shown);
-        Assert.Contains("AudioSource plays BootCollection", Logged("click ClassicButton", "wait 0.5", Boot, "wait 0.1"));
+        Assert.Contains("AudioSource plays BootCollection", Logged("click ClassicButton", "step 0.5", Boot, "step 0.1"));
     }
 }

@@ -52,7 +52,7 @@ public class SmartFoxTests : StartTest
             {
                 Application.version = "1.0";
             }
-            string shown = SfsLogin();
+            string shown = SfsLogin("bob", "Login Failed!");
             Assert.Contains("PopUp/Title \"Login Failed!\"", shown);
             Assert.Contains("PopUp/Message " + message, shown);
             Assert.Contains("LoginScreen/Login/SfsLoginForm/SfsLoginButton button sprite", shown);
@@ -67,8 +67,8 @@ public class SmartFoxTests : StartTest
     public void LiveMessageShowsOnAdminNotificationAndHidesWhenEmpty()
     {
         SfsLogin();
-        Assert.Contains("MessageBar/LiveMessageText \"Tables are full\"", Run("sfs notify Tables are full", "wait 0.1", "show"));
-        Assert.DoesNotContain("MessageBar", Run("sfs notify", "wait 0.1", "show"));
+        Assert.Contains("MessageBar/LiveMessageText \"Tables are full\"", Run("sfs notify Tables are full", "step 0.1", "show"));
+        Assert.DoesNotContain("MessageBar", Run("sfs notify", "step 0.1", "show"));
     }
 
     [Fact]
@@ -79,14 +79,14 @@ public class SmartFoxTests : StartTest
         Host.smartFox.vipBootsActive = new bool[] { false, true, true, true };
         Assert.Contains("VipGamesButton button sprite", SfsLogin());
 
-        string vip = Run("click VipGamesButton", "wait 0.1", "show");
+        string vip = Run("click VipGamesButton", "step 0.1", "show");
         Assert.Contains("VipGame1/BootText \"1.5 K\"", vip);
         Assert.Contains("VipGame1/Locked", vip);
         Assert.Contains("VipGame2/Unlocked", vip);
         Assert.Contains("VipGame3/Locked", vip);
         Assert.Contains("VipGame4/BootText \"50 K\"", vip);
         Assert.Contains("VipGame4/Locked", vip);
-        Assert.Contains("Toast/View/Text \"Not available!\"", Run("click VipGame3", "wait 0.1", "show"));
+        Assert.Contains("Toast/View/Text \"Not available!\"", Run("click VipGame3", "step 0.1", "show"));
     }
 
     [Fact]
@@ -102,13 +102,13 @@ public class SmartFoxTests : StartTest
     [Fact]
     public void ToolsConnectLogInSwitchZoneLogOutDisconnectAndCleanUpOnQuit()
     {
-        string log = Logged("wait 0.2", "click SfsConnectButton", "wait 0.1", "click SfsToolLoginButton", "wait 0.1",
-            "click SfsSwitchZoneButton", "wait 0.1", "click SfsLogoutButton", "wait 0.1", "click SfsDisconnectButton", "wait 0.1");
+        string log = Logged("step 0.2", "click SfsConnectButton", "step 0.1", "click SfsToolLoginButton", "step 0.1",
+            "click SfsSwitchZoneButton", "step 0.1", "click SfsLogoutButton", "step 0.1", "click SfsDisconnectButton", "step 0.1");
         Assert.Matches("(?s)connect.*LoginRequest user=sfsTester zone=TeenPatti.*sfsTester LogoutRequest"
             + ".*LoginRequest user=sfsTester zone=TeenPatti.*sfsTester LogoutRequest.*disconnect", log);
         Assert.False(SFS.connected);
 
-        Run("click SfsConnectButton", "wait 0.1", "click SfsToolLoginButton", "wait 0.1");
+        Run("click SfsConnectButton", "step 0.1", "click SfsToolLoginButton", "step 0.1");
         Assert.Equal("sfsTester", SFS.sfs.MySelf.Name);
         Assert.Matches("(?s)> quit.*sfsTester LogoutRequest.*\\(guest\\) disconnect.*server stopped", Logged("quit"));
     }
@@ -116,14 +116,14 @@ public class SmartFoxTests : StartTest
     [Fact]
     public void RoomJoinCreatesAMissingRoomThenJoinsAndLeaves()
     {
-        Run("wait 0.2", "click SfsConnectButton", "wait 0.1", "click SfsToolLoginButton", "wait 0.1");
-        string log = Logged("click SfsJoinRoomButton", "wait 0.1");
+        Run("step 0.2", "click SfsConnectButton", "step 0.1", "click SfsToolLoginButton", "step 0.1");
+        string log = Logged("click SfsJoinRoomButton", "step 0.1");
         Assert.Contains("CreateRoomRequest room=TestRoom maxUsers=40 group=TestGroup", log);
         Assert.Null(SFS.lastJoinedRoom);
 
-        Run("click SfsJoinRoomButton", "wait 0.1");
+        Run("click SfsJoinRoomButton", "step 0.1");
         Assert.Equal("TestRoom", SFS.lastJoinedRoom.Name);
-        Run("click SfsLeaveRoomButton", "wait 0.1");
+        Run("click SfsLeaveRoomButton", "step 0.1");
         Assert.Null(SFS.lastJoinedRoom);
     }
 
@@ -138,11 +138,11 @@ public class SmartFoxTests : StartTest
             data.PutInt("version", 7);
             SFS.Login("carol", "pw", GameInfo.lobbyZone, data, d => reply = d, null);
         }, null);
-        Assert.Contains("version (Int32): 7", Logged("wait 0.1"));
+        Assert.Contains("version (Int32): 7", Logged("step 0.1"));
         Assert.Equal(10000, reply.GetDouble("currentBalance"));
 
         SFS.CallExtension("VIPBoots", new SFSObject(), (d, room) => boots = d, null);
-        Run("wait 0.1");
+        Run("step 0.1");
         Assert.Equal(5000f, boots.GetFloat("vipBoot2"));
         Assert.True(boots.GetBool("vipBoot2Active"));
     }

@@ -1,19 +1,26 @@
 using System;
+using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// Runs the start as a user would: the host's servers, scenes and commands, with its own data
-/// folder; each command's output is returned.
+/// folder; each command's output is returned. Besides the host's commands, `step SECONDS` steps
+/// engine time in frames of 1/60 s, for what only the stand-ins in this process answer, and `until
+/// TEXT` runs frames of real time until the UI shows TEXT, for a reply from another thread.
 /// </summary>
 public abstract class StartTest : IDisposable
 {
     readonly StringWriter output = new StringWriter();
+    readonly string data;
 
     protected StartTest()
     {
-        string data = Path.Combine(Path.GetTempPath(), "teenpatti-test-" + Guid.NewGuid().ToString("N"));
+        data = Path.Combine(Path.GetTempPath(), "teenpatti-test-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
         // A free port for the web stand-in, so test runs in other processes don't collide.
         var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -29,9 +36,33 @@ public abstract class StartTest : IDisposable
         int start = output.GetStringBuilder().Length;
         foreach (string command in commands)
         {
-            Host.Execute(command);
+            if (command.StartsWith("step "))
+            {
+                Engine.Run(float.Parse(command.Substring(5), CultureInfo.InvariantCulture));
+            }
+            else if (command.StartsWith("until "))
+            {
+                RunUntil(() => Engine.Show().Contains(command.Substring(6)));
+            }
+            else
+            {
+                Host.Execute(command);
+            }
         }
         return output.ToString().Substring(start);
+    }
+
+    /// <summary>
+    /// Runs frames of real time until done; at the cap, fails with what the UI shows.
+    /// </summary>
+    public static void RunUntil(Func<bool> done, double seconds = 10)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done())
+        {
+            Assert.True(watch.Elapsed.TotalSeconds < seconds, "Still waiting after " + seconds + " s; shown:\n" + Engine.Show());
+            Host.Frame();
+        }
     }
 
     /// <summary>
@@ -40,18 +71,19 @@ public abstract class StartTest : IDisposable
     /// </summary>
     protected string SignUp(string name = "alice")
     {
-        return Run("wait 0.5", "type NewUsernameInput " + name, "type EmailInput " + name + "@example.com",
+        return Run("step 0.5", "type NewUsernameInput " + name, "type EmailInput " + name + "@example.com",
             "type NewPasswordInput secret1", "type ConfirmPasswordInput secret1", "click AgreeTermsToggle",
-            "click SignupButton", "wait 0.3", "type VerifyCodeInput 123456", "click VerifyEmailButton", "wait 0.5", "show");
+            "click SignupButton", "step 0.3", "type VerifyCodeInput 123456", "click VerifyEmailButton", "step 0.5", "show");
     }
 
     /// <summary>
-    /// Logs in through the older SmartFox form; returns the lobby as shown. The first web request
-    /// of a run can take most of a second.
+    /// Logs in through the older SmartFox form, which asks the web stand-in to encrypt the
+    /// password; returns what is shown once the lobby shows the name, or the expected text.
     /// </summary>
-    protected string SfsLogin(string name = "bob")
+    protected string SfsLogin(string name = "bob", string expected = null)
     {
-        return Run("wait 0.5", "type SfsUsernameInput " + name, "type SfsPasswordInput pw1", "click SfsLoginButton", "wait 1", "show");
+        return Run("step 0.5", "type SfsUsernameInput " + name, "type SfsPasswordInput pw1", "click SfsLoginButton",
+            "until " + (expected ?? "UsernameText \"" + name + "\""), "show");
     }
 
     /// <summary>
@@ -85,5 +117,8 @@ public abstract class StartTest : IDisposable
     public void Dispose()
     {
         Host.Execute("quit");
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+        Application.persistentDataPath = null;
+        Directory.Delete(data, true);
     }
 }

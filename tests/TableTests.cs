@@ -14,7 +14,7 @@ public abstract class TableTest : StartTest
     protected void Seated()
     {
         SignUp();
-        Run("click ClassicButton", "wait 0.3", "click TakeSeatButton3", "wait 0.1", Players, "wait 0.1");
+        Run("click ClassicButton", "step 0.3", "click TakeSeatButton3", "step 0.1", Players, "step 0.1");
     }
 
     protected static string Turn(string player, int bet, int age = 0)
@@ -42,7 +42,7 @@ public class TableTests : TableTest
     public void QuickMatchOpensATableOfTheMode(string button, string mode)
     {
         SignUp();
-        string table = Run("click " + button, "wait 0.3", "show");
+        string table = Run("click " + button, "step 0.3", "show");
         Assert.Contains("TableNameText \"" + mode + " #1\"", table);
         Assert.Contains("GameplayModeText \"" + mode + "\"", table);
     }
@@ -52,14 +52,14 @@ public class TableTests : TableTest
     {
         SignUp();
         string created = Run("click PrivateTableButton", "type CreateTableNameInput friends", "type BootAmountInput 500",
-            "type GameModeInput Muflis", "click CreatePrivateTableButton", "wait 0.3", "show");
+            "type GameModeInput Muflis", "click CreatePrivateTableButton", "step 0.3", "show");
         Assert.Contains("TableNameText \"friends\"", created);
         Assert.Contains("TableBootText \"500\"", created);
         Assert.Contains("GameplayModeText \"Muflis\"", created);
 
-        string panel = Run("click LeaveButton", "wait 0.3", "click PrivateTableButton", "show");
+        string panel = Run("click LeaveButton", "step 0.3", "click PrivateTableButton", "show");
         Assert.Contains("CreateTableNameInput input=\"\"", panel);
-        string joined = Requests("type JoinTableNameInput friends", "click JoinPrivateTableButton", "wait 0.3");
+        string joined = Requests("type JoinTableNameInput friends", "click JoinPrivateTableButton", "step 0.3");
         Assert.Contains("photon request 172 1 255", joined);
         Assert.Contains("TableNameText \"friends\"", Run("show"));
     }
@@ -71,7 +71,7 @@ public class TableTests : TableTest
     public void PrivateTableErrorsToast(string field, string text, string button, string toast)
     {
         SignUp();
-        string lobby = Run("click PrivateTableButton", "type " + field + " " + text, "click " + button, "wait 0.2", "show");
+        string lobby = Run("click PrivateTableButton", "type " + field + " " + text, "click " + button, "step 0.2", "show");
         Assert.Contains("Toast/View/Text \"" + toast + "\"", lobby);
         Assert.Contains("PrivateTablePanel/JoinPrivateTableButton", lobby);
     }
@@ -80,14 +80,14 @@ public class TableTests : TableTest
     public void JoinShowsTheTableWithTheLocalPlayerAtSeatZero()
     {
         SignUp();
-        string joined = Run("click ClassicButton", "wait 0.3", "show");
+        string joined = Run("click ClassicButton", "step 0.3", "show");
         Assert.Contains("TableBootText \"100\"", joined);
         Assert.Contains("Notifier/Text \"Room Joined!\"", joined);
         Assert.DoesNotContain("SeatIsDealerObject", joined);
 
         // Server seats 3,4,0,1,2 show as local 0..4.
-        string seated = Run("click TakeSeatButton3", "wait 0.1", "photon 172 1 1 0=int[]:1,3,4 1=string[]:bob,alice,carol "
-            + "2=double[]:500,10000,700 3=bool[]:false,false,false 4=bool[]:false,false,false 5=string[]:1,0,2", "wait 0.1", "show");
+        string seated = Run("click TakeSeatButton3", "step 0.1", "photon 172 1 1 0=int[]:1,3,4 1=string[]:bob,alice,carol "
+            + "2=double[]:500,10000,700 3=bool[]:false,false,false 4=bool[]:false,false,false 5=string[]:1,0,2", "step 0.1", "show");
         Assert.Contains("Seat0/SeatUsernameText \"alice\"", seated);
         Assert.Contains("Seat0/SeatIsMineObject", seated);
         Assert.Contains("Seat1/SeatUsernameText \"carol\"", seated);
@@ -99,7 +99,7 @@ public class TableTests : TableTest
         // Joining a running round with bob dealing: players get backs, bob the dealer mark.
         string running = Run("photon 172 1 0 0=string:Classic_#1 1=double:100 2=byte:5 3=byte:30 4=byte:4 5=double:12800 "
             + "6=double:102400 7=bool:true 8=string:bob 9=string: 10=string: 11=double:300 12=byte:0",
-            Players.Replace("3=bool[]:false,false", "3=bool[]:true,true"), "wait 0.1", "show");
+            Players.Replace("3=bool[]:false,false", "3=bool[]:true,true"), "step 0.1", "show");
         Assert.Contains("Seat3/SeatIsDealerObject", running);
         Assert.Single(running.Split('\n'), l => l.Contains("SeatIsDealerObject"));
         Assert.Contains("Seat0/Cards/GameCard0 sprite=card_back", running);
@@ -111,12 +111,12 @@ public class TableTests : TableTest
     public void TakeSeatButtonsShowWhileASeatIsFreeAndNoneIsMine()
     {
         SignUp();
-        string others = Run("click ClassicButton", "wait 0.3",
-            "photon 172 1 1 0=int[]:1 1=string[]:bob 2=double[]:500 3=bool[]:false 4=bool[]:false 5=string[]:1", "wait 0.1", "show");
+        string others = Run("click ClassicButton", "step 0.3",
+            "photon 172 1 1 0=int[]:1 1=string[]:bob 2=double[]:500 3=bool[]:false 4=bool[]:false 5=string[]:1", "step 0.1", "show");
         Assert.Contains("Seat0/SeatIsEmptyObject/TakeSeatButton0", others);
         Assert.DoesNotContain("Seat1/SeatIsEmptyObject", others);
 
-        string request = Requests("click TakeSeatButton3", "wait 0.1");
+        string request = Requests("click TakeSeatButton3", "step 0.1");
         Assert.Contains("photon request 172 1 14 0=byte:3", request);
         string seated = Run("show");
         Assert.Contains("Seat0/SeatUsernameText \"alice\"", seated);
@@ -127,17 +127,17 @@ public class TableTests : TableTest
     public void SwitchTableFindsAnotherTableAndLeaveGoesToTheLobby()
     {
         SignUp();
-        Run("click ClassicButton", "wait 0.3");
-        string switched = Requests("click SwitchTableButton", "wait 0.3");
+        Run("click ClassicButton", "step 0.3");
+        string switched = Requests("click SwitchTableButton", "step 0.3");
         Assert.Contains("photon request 172 1 253", switched);
         Assert.Contains("TableNameText \"Classic #2\"", Run("show"));
 
         // The server answers with the table already open: none available.
-        string same = Run("photon 171 0 1 0=short:2", "click SwitchTableButton", "wait 0.3", "show");
+        string same = Run("photon 171 0 1 0=short:2", "click SwitchTableButton", "step 0.3", "show");
         Assert.Contains("Toast/View/Text \"No tables Available!\"", same);
         Assert.Contains("TableNameText \"Classic #2\"", same);
 
-        string left = Requests("click LeaveButton", "wait 0.3");
+        string left = Requests("click LeaveButton", "step 0.3");
         Assert.Contains("photon request 172 2 253", left);
         string lobby = Run("show");
         Assert.Contains("Lobby/TableMenu/ClassicButton", lobby);
@@ -151,7 +151,7 @@ public class TableTests : TableTest
         string locked = Run("click VipGamesButton", "click VipGame3", "show");
         Assert.Contains("Toast/View/Text \"Not available!\"", locked);
 
-        string request = Requests("click VipGame2", "wait 0.3");
+        string request = Requests("click VipGame2", "step 0.3");
         Assert.Contains("photon request 171 0 0 0=double:5000", request);
         Assert.Contains("TableBootText \"5000\"", Run("show"));
     }

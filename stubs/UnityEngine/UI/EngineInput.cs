@@ -14,7 +14,8 @@ namespace UnityEngine
         /// Clicks the active object named nameOrPath (or at that path): OnPointerDown and
         /// OnPointerUp go to the nearest object, itself or an ancestor, with such a handler, and
         /// OnPointerClick likewise. False when there is no pointer handler there, or when the click
-        /// handlers are only buttons, toggles and the like that are not interactable.
+        /// handlers are only buttons, toggles and the like that are not interactable. A handler's
+        /// exception is logged and the others still run, as Unity's event system does.
         /// </summary>
         public static bool Click(string nameOrPath)
         {
@@ -49,24 +50,36 @@ namespace UnityEngine
             {
                 foreach (IPointerDownHandler h in Handlers<IPointerDownHandler>(down))
                 {
-                    h.OnPointerDown(data);
+                    Execute(() => h.OnPointerDown(data));
                 }
             }
             if (down != null && down.activeInHierarchy)
             {
                 foreach (IPointerUpHandler h in Handlers<IPointerUpHandler>(down))
                 {
-                    h.OnPointerUp(data);
+                    Execute(() => h.OnPointerUp(data));
                 }
             }
             if (click != null && click.activeInHierarchy)
             {
                 foreach (IPointerClickHandler h in Handlers<IPointerClickHandler>(click))
                 {
-                    h.OnPointerClick(data);
+                    Execute(() => h.OnPointerClick(data));
                 }
             }
             return clickable;
+        }
+
+        static void Execute(System.Action handler)
+        {
+            try
+            {
+                handler();
+            }
+            catch (System.Exception e)
+            {
+                Debug.LogException(e);
+            }
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 // Part of the WWW and UnityWebRequest stand-ins: one real HTTP request (System.Net.Http) run on
 // a background task. The task only fills the fields and then sets the volatile done flag; the
-// main thread reads them once it sees done.
+// main thread reads them once it sees done, no earlier than the frame after the one that sent it,
+// as Unity takes in results between frames.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -18,6 +19,7 @@ namespace UnityEngine
         };
 
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
+        readonly int sentFrame = Engine.frameCount;
         volatile bool done;
         volatile bool aborted;
 
@@ -28,7 +30,7 @@ namespace UnityEngine
 
         public bool isDone
         {
-            get { return done; }
+            get { return done && Engine.frameCount > sentFrame; }
         }
 
         public HttpCall(string method, string url, byte[] data, Dictionary<string, string> headers, int timeoutSeconds)
