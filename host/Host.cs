@@ -126,6 +126,20 @@ public static class Host
             case "photon":
                 Photon(words);
                 break;
+            case "ads":
+                AdsStandIn.Interrupt = words[1] == "interrupt";
+                AdsStandIn.FailToLoad = words[1] == "fail";
+                break;
+            case "web":
+                if (words[1] == "version")
+                {
+                    web.AppVersion = int.Parse(words[2]);
+                }
+                else
+                {
+                    web.Refuse = words[1] == "down";
+                }
+                break;
             case "sfs":
                 if (words.Length > 1 && words[1] == "notify")
                 {

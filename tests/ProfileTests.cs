@@ -13,8 +13,7 @@ public abstract class ProfileStartTest : StartTest, IDisposable
 {
     protected ProfileStartTest()
     {
-        AdsStandIn.FailToLoad = false;
-        AdsStandIn.Interrupt = false;
+        Run("ads ok");
     }
 
     /// <summary>
@@ -29,8 +28,7 @@ public abstract class ProfileStartTest : StartTest, IDisposable
 
     void IDisposable.Dispose()
     {
-        AdsStandIn.FailToLoad = false;
-        AdsStandIn.Interrupt = false;
+        Run("ads ok");
         Dispose();
     }
 }
@@ -130,25 +128,20 @@ public class ProfileTests : ProfileStartTest
         SignUp();
         Assert.Contains("RewardVideoButton clickable", Run("click RewardsButton", "show"));
 
-        AdsStandIn.Interrupt = true;
-        string interrupted = Run("click RewardVideoButton", "step 0.3", "show");
+        string interrupted = Run("ads interrupt", "click RewardVideoButton", "step 0.3", "show");
         Assert.Contains("Toast/View/Text \"Video was interrupted!\"", interrupted);
         Assert.DoesNotContain("RewardVideoButton clickable", interrupted);
         Assert.Contains("UserBalanceText \"10,000\"", interrupted);
 
         // The next ad is requested 15 seconds after one closes.
-        AdsStandIn.Interrupt = false;
-        Engine.Run(15f);
-        Assert.Contains("RewardVideoButton clickable", Run("step 0.1", "show"));
+        Assert.Contains("RewardVideoButton clickable", Run("ads ok", "step 15.1", "show"));
 
         string finished = Run("click RewardVideoButton", "step 0.5", "show");
         Assert.Contains("UserBalanceText \"10,250\"", finished);
         Assert.DoesNotContain("PopUp/", finished);
         Assert.Contains("PopUp/Message \"250 chips will be credited to your account.\"", Run("step 0.7", "show"));
 
-        AdsStandIn.FailToLoad = true;
-        Engine.Run(15f);
-        Assert.DoesNotContain("RewardVideoButton clickable", Run("step 0.1", "show"));
+        Assert.DoesNotContain("RewardVideoButton clickable", Run("ads fail", "step 15.1", "show"));
     }
 
     /// <summary>
@@ -164,9 +157,8 @@ public class ProfileTests : ProfileStartTest
     public void AutoUpdateDownloadsANewerVersionAndOpensIt()
     {
         CheckedAtStart();
-        Host.web.AppVersion = 2;
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "web", "TeenPatti.apk"), "apk 2");
-        Assert.Contains("PopUp/Button/Label \"Download\"", Run("focus", "until Update Available!", "show"));
+        Assert.Contains("PopUp/Button/Label \"Download\"", Run("web version 2", "focus", "until Update Available!", "show"));
 
         string path = Path.Combine(Application.persistentDataPath, "TeenPatti.apk");
         string done = Logged("click Button", "until Download Complete!", "show");
@@ -179,12 +171,9 @@ public class ProfileTests : ProfileStartTest
     public void AutoUpdateRetriesAFailedCheckUntilUpToDate()
     {
         CheckedAtStart();
-        string web = WebServices.baseUrl;
-        WebServices.baseUrl = "http://127.0.0.1:9/";
-        Assert.Contains("PopUp/Button/Label \"Retry\"", Run("focus", "until Oops!", "show"));
+        Assert.Contains("PopUp/Button/Label \"Retry\"", Run("web down", "focus", "until Oops!", "show"));
 
-        WebServices.baseUrl = web;
-        Run("click Button");
+        Run("web up", "click Button");
         RunUntil(() => AutoUpdate.upToDate);
         string checkedAgain = Run("focus", "show");
         Assert.DoesNotContain("PopUp/", checkedAgain);

@@ -42,7 +42,7 @@ public class SmartFoxTests : StartTest
         {
             if (setting == "web down")
             {
-                Host.web.Stop();
+                Run("web down");
             }
             else if (setting == "sfs down")
             {

@@ -11,9 +11,44 @@ using System.Threading.Tasks;
 
 public class WebServerStandIn
 {
-    // Settings: the version getversion answers, and a delay before the encryption reply.
-    public int AppVersion = 1;
+    // Setting: a delay before the encryption reply.
     public float EncryptDelaySeconds = 0;
+
+    /// <summary>
+    /// The version getversion answers, 1 until set. Kept in the files folder, as the refusal is,
+    /// so that it holds for a later start with the same data, as a real server outlasts the app.
+    /// </summary>
+    public int AppVersion
+    {
+        get { return File.Exists(Setting("version")) ? int.Parse(File.ReadAllText(Setting("version"))) : 1; }
+        set { File.WriteAllText(Setting("version"), value.ToString()); }
+    }
+
+    /// <summary>
+    /// Whether every request is refused: the server stops listening, so connections are refused.
+    /// </summary>
+    public bool Refuse
+    {
+        get { return File.Exists(Setting("down")); }
+        set
+        {
+            if (value == Refuse)
+            {
+                return;
+            }
+            if (value)
+            {
+                File.WriteAllText(Setting("down"), "");
+                listener.Stop();
+                thread.Join();
+            }
+            else
+            {
+                File.Delete(Setting("down"));
+                Listen();
+            }
+        }
+    }
 
     readonly HttpListener listener = new HttpListener();
     readonly string filesFolder;
@@ -27,21 +62,34 @@ public class WebServerStandIn
         this.passEncryptPath = passEncryptPath.Trim('/');
     }
 
+    string Setting(string name)
+    {
+        return Path.Combine(filesFolder, name);
+    }
+
     // prefix like "http://127.0.0.1:8080/"; passEncryptPath is the encryption endpoint's path.
     public static WebServerStandIn Start(string prefix, string filesFolder, string passEncryptPath = "passencrypt")
     {
         WebServerStandIn server = new WebServerStandIn(prefix, filesFolder, passEncryptPath);
-        server.listener.Start();
-        server.thread = new Thread(server.Run) { IsBackground = true, Name = "WebServerStandIn" };
-        server.thread.Start();
-        Console.WriteLine("[web] server started at " + prefix);
+        if (!server.Refuse)
+        {
+            server.Listen();
+        }
+        Console.WriteLine("[web] server started at " + prefix + (server.Refuse ? ", refusing requests" : ""));
         return server;
+    }
+
+    void Listen()
+    {
+        listener.Start();
+        thread = new Thread(Run) { IsBackground = true, Name = "WebServerStandIn" };
+        thread.Start();
     }
 
     public void Stop()
     {
         listener.Close();
-        thread.Join();
+        thread?.Join();
         Console.WriteLine("[web] server stopped");
     }
 
@@ -56,7 +104,7 @@ public class WebServerStandIn
             }
             catch (Exception)
             {
-                return; // closed by Stop
+                return; // stopped or closed
             }
             Task.Run(() => Serve(context));
         }
