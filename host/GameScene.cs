@@ -134,7 +134,7 @@ public static class GameScene
         SceneKit.Label("SeatIsPackedObject", t, "Packed").gameObject.AddComponent<SeatIsPackedObject>();
         SceneKit.Label("SeatIsWinnerObject", t, "Winner").gameObject.AddComponent<SeatIsWinnerObject>();
         SceneKit.Image("SeatIsMineObject", t, "my_seat").gameObject.AddComponent<SeatIsMineObject>();
-        SceneKit.Label("SeatCanBetObject", t, "Betting").gameObject.AddComponent<SeatCanBetObject>();
+        SceneKit.Label("SeatCanBetObject", turn.transform, "Betting").gameObject.AddComponent<SeatCanBetObject>();
         SceneKit.Label("SeatHasSeenCardsObject", t, "Seen").gameObject.AddComponent<SeatHasSeenCardsObject>();
 
         Transform cards = SceneKit.Obj("Cards", t).transform;

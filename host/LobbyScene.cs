@@ -116,7 +116,7 @@ public static class LobbyScene
         sfsProcess.rememberMeToggle = SceneKit.Toggle("SfsRememberMeToggle", sfsForm, true);
         sfsProcess.loginButton = SceneKit.Button("SfsLoginButton", sfsForm, "Login (SmartFox)");
 
-        screen.OnConnectionElements = new Selectable[] { process.loginButton, process.signupButton };
+        screen.OnConnectionElements = new Selectable[] { process.loginButton, process.signupButton, sfsProcess.loginButton };
         return screen;
     }
 
@@ -284,9 +284,11 @@ public static class LobbyScene
 
     static void BuildSettings(Transform parent)
     {
-        SettingsMenu menu = SceneKit.Add<SettingsMenu>("SettingsMenu", parent);
-        Panel panel = SceneKit.Add<Panel>("SettingsPanel", menu.transform, false);
-        SceneKit.Button("SettingsButton", menu.transform, "Settings", panel.Activate);
+        // The menu sits on its panel, so each opening shows the saved switches.
+        Transform root = SceneKit.Obj("SettingsMenu", parent).transform;
+        Panel panel = SceneKit.Add<Panel>("SettingsPanel", root, false);
+        SettingsMenu menu = panel.gameObject.AddComponent<SettingsMenu>();
+        SceneKit.Button("SettingsButton", root, "Settings", panel.Activate);
         Transform p = panel.transform;
 
         Button sound = SceneKit.Button("SoundButton", p, "Sound", menu.OnSoundButtonClick);

@@ -2,8 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Vibration setting saved in PlayerPrefs under "Vibration", as SettingsMenu saves it: 0 enabled, 1
-/// disabled; a missing key counts as enabled.
+/// Vibration setting saved in PlayerPrefs under "Vibrr" as 1 or 0; a missing key counts as enabled.
 /// </summary>
 public class Vibration
 {
@@ -18,9 +17,9 @@ public class Vibration
             // are not seen.
             if(!initialized)
             {
-                if(PlayerPrefs.HasKey("Vibration"))
+                if(PlayerPrefs.HasKey("Vibrr"))
                 {
-                    _enabled = PlayerPrefs.GetInt("Vibration") == 0;
+                    _enabled = PlayerPrefs.GetInt("Vibrr") == 1;
                 }
             else
                 {
@@ -37,7 +36,7 @@ public class Vibration
             if(_enabled != value)
             {
                 _enabled = value;
-                PlayerPrefs.SetInt("Vibration", _enabled ? 0 : 1);
+                PlayerPrefs.SetInt("Vibrr", _enabled ? 1 : 0);
                 // Listeners run after the new value is stored, so reading Enabled inside them
                 // gives the new value.
                 Changed();

@@ -52,7 +52,9 @@ public class RoundTests : TableTest
         Assert.Contains("SeatMinBetText \"" + min + "\"", turn);
         string placed = Requests("click BetIncreaseButton", "click " + control);
         Assert.Contains("photon request 172 1 5 0=double:" + max + " 1=bool:false 2=bool:false", placed);
-        Assert.DoesNotContain("LocalControls/SeatHasTurnObject", Run("show"));
+        string after = Run("show");
+        Assert.DoesNotContain("LocalControls/SeatHasTurnObject", after);
+        Assert.DoesNotContain("\"Betting\"", after);
     }
 
     [Fact]
