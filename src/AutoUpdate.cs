@@ -135,7 +135,7 @@ public class AutoUpdate : MonoBehaviour {
 			{
 				loaderText.text = string.Empty;
 				popup.Show ("Download Failed!",
-					"nPlease Retry!",
+					"\nPlease Retry!",
 					"Retry",
 					delegate
 					{

@@ -11,9 +11,8 @@ public class FormattedString
 {
     public static string FromDouble(double number, bool useCommas = false, bool useK = false)
     {
-        // Floors to a whole number first, through float: values above about 16.7 million lose
-        // precision and those beyond int range do not survive.
-        number = Mathf.FloorToInt((float)number);
+        // Floors to a whole number first.
+        number = System.Math.Floor(number);
         string postfix = string.Empty;
 
         if (useK == true)

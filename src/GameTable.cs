@@ -406,10 +406,10 @@ public class GameTable : MonoBehaviour {
         }
 
         // Skipped on the first list so the local player's own join doesn't raise welcome toasts.
-        // Empty seats ("") match from the previous list and are not welcomed.
+        // Empty seats ("") are not welcomed.
         if (oldPlayersName.Count > 0) {
             for (int i = 0; i < usernames.Length; i++) {
-                if (!oldPlayersName.Contains(usernames[i])) {
+                if (usernames[i].Length > 0 && !oldPlayersName.Contains(usernames[i])) {
                     Notify(string.Format("Welcome {0} to the table!", usernames[i]), 3f);
                 }
             }

@@ -22,7 +22,7 @@ public class ObservableVarTracker : MonoBehaviour
 
         foreach (FieldInfo info in infos)
         {
-            Debug.LogFormat("{0}", info.GetType());
+            Debug.LogFormat("{0}", info);
         }
     }
 }

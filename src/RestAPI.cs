@@ -96,10 +96,9 @@ public class RestAPI
             WWW req = new WWW(url, form);
             yield return req;
             // JsonUtility fills only the public fields of T whose names match the JSON keys.
-            var response = JsonUtility.FromJson<T>(req.text);
             if (successCallback != null && string.IsNullOrEmpty(req.error))
             {
-                successCallback(response);
+                successCallback(JsonUtility.FromJson<T>(req.text));
             }
             if (failureCallback != null && !string.IsNullOrEmpty(req.error))
             {
@@ -138,9 +137,9 @@ public class RestAPI
             // Stopping the timer here keeps a reply that arrives within 5 seconds from also
             // reporting a timeout.
             CommonMono.instance.StopCoroutine(timeoutCoroutine);
-            var response = JsonUtility.FromJson<ReponseFormat>(req.text);
             // A transport error is reported with its own text. A reply without pass_encript is
             // reported as WebServiceFailure.
+            var response = string.IsNullOrEmpty(req.error) ? JsonUtility.FromJson<ReponseFormat>(req.text) : null;
             if (failureCallback != null)
             {
                 if (!string.IsNullOrEmpty(req.error))
@@ -152,7 +151,7 @@ public class RestAPI
                     failureCallback("WebServiceFailure");
                 }
             }
-            if (successCallback != null && string.IsNullOrEmpty(req.error))
+            if (successCallback != null && string.IsNullOrEmpty(req.error) && !string.IsNullOrEmpty(response.pass_encript))
             {
                 successCallback(response.pass_encript);
             }

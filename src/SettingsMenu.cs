@@ -23,7 +23,7 @@ public class SettingsMenu : MonoBehaviour
             Sound(false);
         }
 
-        if (PlayerPrefs.GetInt("Vibration", 0) == 0)
+        if (global::Vibration.Enabled)
         {
             Vibration(true);
         }
@@ -52,12 +52,12 @@ public class SettingsMenu : MonoBehaviour
     {
         if (onVibration.activeSelf)
         {
-            PlayerPrefs.SetInt("Vibration", 1);
+            global::Vibration.Set(false);
             Vibration(false);
         }
         else
         {
-            PlayerPrefs.SetInt("Vibration", 0);
+            global::Vibration.Set(true);
             Vibration(true);
         }
 

@@ -180,5 +180,7 @@ public class UserInfo
 		xp = 0;
 		lastXp = 0;
 		nextXP = 0;
+		gamesPlayed = 0;
+		gamesWon = 0;
     }
 }

@@ -164,7 +164,8 @@ public class HelperTests
     [InlineData(999.9, true, true, "999")]
     [InlineData(1000, true, true, "1 K")]
     [InlineData(1260000, true, true, "1.3 M")]
-    [InlineData(1234567, true, false, "1,234,567")]
+    [InlineData(123456789, true, false, "123,456,789")]
+    [InlineData(5000000000, true, true, "5 B")]
     [InlineData(1500, false, true, "1.5 K")]
     public void FormattedStringFloorsGroupsAndShortens(double number, bool commas, bool k, string expected)
     {

@@ -82,12 +82,16 @@ public class ProfileTests : ProfileStartTest
     {
         Assert.Contains("UsernameText \"bob\"", SfsLogin());
 
-        string login = Logged("click ProfileButton", "click LogoutButton");
+        string login = Logged("photon 51 0 6 2=int:3 3=int:150 4=int:300 5=int:100 6=int:17 7=int:5", "step 0.1",
+            "click ProfileButton", "click LogoutButton");
         Assert.Equal("", UserInfo.username);
         Assert.Equal(0, UserInfo.balance);
+        Assert.Equal(0, UserInfo.gamesPlayed);
+        Assert.Equal(0, UserInfo.gamesWon);
 
         login += Logged("step 0.5", "show");
         Assert.Contains("Canvas/Screens/LoginScreen/Login/LoginForm", login);
+        Assert.Contains("SfsLoginForm/SfsLoginButton button sprite", login);
         Assert.DoesNotContain("Screens/LobbyScreen/Lobby", login);
         Assert.Contains("[sfs] bob LogoutRequest", login);
         Assert.Contains("[sfs] (guest) disconnect", login);
@@ -157,9 +161,11 @@ public class ProfileTests : ProfileStartTest
     public void AutoUpdateDownloadsANewerVersionAndOpensIt()
     {
         CheckedAtStart();
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "web", "TeenPatti.apk"), "apk 2");
         Assert.Contains("PopUp/Button/Label \"Download\"", Run("web version 2", "focus", "until Update Available!", "show"));
+        // Nothing to download yet.
+        Assert.Contains("PopUp/Message \"\\nPlease Retry!\"", Run("click Button", "until Download Failed!", "show"));
 
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "web", "TeenPatti.apk"), "apk 2");
         string path = Path.Combine(Application.persistentDataPath, "TeenPatti.apk");
         string done = Logged("click Button", "until Download Complete!", "show");
         Assert.Contains("PopUp/Message \"Please install to continue.\"", done);

@@ -65,6 +65,8 @@ public class RestApiTests : IDisposable
     [Theory]
     [InlineData("get")]
     [InlineData("post")]
+    [InlineData("typed")]
+    [InlineData("encrypted")]
     public void AMissingPageReachesOnlyTheFailureCallback(string kind)
     {
         string url = WebServices.baseUrl + "missing";
@@ -74,9 +76,17 @@ public class RestApiTests : IDisposable
         {
             new RestAPI.Get(url, s => success = true, e => error = e);
         }
-        else
+        else if (kind == "post")
         {
             new RestAPI.Post(url, Form("abc"), s => success = true, e => error = e);
+        }
+        else if (kind == "typed")
+        {
+            new RestAPI.Post<RestAPI.EncryptedPassword.ReponseFormat>(url, Form("abc"), r => success = true, e => error = e);
+        }
+        else
+        {
+            new RestAPI.EncryptedPassword(url, "abc", s => success = true, e => error = e);
         }
         StartTest.RunUntil(() => error != null);
 
@@ -100,10 +110,12 @@ public class RestApiTests : IDisposable
     public void EncryptedPasswordWithoutTheFieldInTheReplyIsAServiceFailure()
     {
         string error = null;
-        new RestAPI.EncryptedPassword(WebServices.baseUrl + WebServices.passEncrypt, "", null, e => error = e);
+        bool success = false;
+        new RestAPI.EncryptedPassword(WebServices.baseUrl + WebServices.passEncrypt, "", s => success = true, e => error = e);
         StartTest.RunUntil(() => error != null);
 
         Assert.Equal("WebServiceFailure", error);
+        Assert.False(success);
     }
 
     [Fact]

@@ -12,6 +12,9 @@ public class SettingsTests : ProfileStartTest
         Assert.Contains("SoundButton/Off", off);
         Assert.Contains("VibrationButton/Off", off);
         Assert.Contains("ChatButton/Off", off);
+        string reopened = Logged("click CloseSettingsButton", "click SettingsButton", "show");
+        Assert.Contains("VibrationToggle toggle=off", reopened);
+        Assert.DoesNotContain("Handheld vibrates", reopened);
 
         NewProcess();
         Restart();
@@ -27,6 +30,7 @@ public class SettingsTests : ProfileStartTest
         string switchedOn = Logged("click VibrationToggle", "show");
         Assert.Contains("VibrationSwitch/On \"Vibration On\"", switchedOn);
         Assert.Contains("Handheld vibrates", switchedOn);
+        Assert.Contains("VibrationButton/On", Run("click CloseSettingsButton", "click SettingsButton", "show"));
 
         Assert.DoesNotContain("AudioSource plays BootCollection", Logged("click ClassicButton", "step 0.5", Boot, "step 0.1"));
     }

@@ -105,6 +105,13 @@ public class TableTests : TableTest
         Assert.Contains("Seat0/Cards/GameCard0 sprite=card_back", running);
         Assert.DoesNotContain("Seat2/Cards/GameCard0 sprite", running);
         Assert.Contains("PotAmountText \"300\"", running);
+
+        // From a full table one leaves: nobody is welcomed.
+        string left = Run("photon 172 1 1 0=int[]:0,1,2,3,4 1=string[]:dan,bob,eve,alice,carol 2=double[]:1,2,3,4,5 "
+            + "3=bool[]:false,false,false,false,false 4=bool[]:false,false,false,false,false 5=string[]:1,1,1,1,1", "step 3.5",
+            "photon 172 1 1 0=int[]:0,1,3,4 1=string[]:dan,bob,alice,carol 2=double[]:1,2,4,5 "
+            + "3=bool[]:false,false,false,false 4=bool[]:false,false,false,false 5=string[]:1,1,1,1", "step 0.1", "show");
+        Assert.DoesNotContain("to the table!", left);
     }
 
     [Fact]

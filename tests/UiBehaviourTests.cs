@@ -240,6 +240,8 @@ public class UiBehaviourTests
         }
         string[] lines = output.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
         Assert.Equal(typeof(Target).GetFields().Length, lines.Length);
+        Assert.Contains("Int32 a", lines);
+        Assert.Contains("System.String b", lines);
     }
 
     [Fact]
