@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
 using Xunit;
 using static UsersStatics.Messages;
 
@@ -16,6 +18,7 @@ public class AccountTests : StartTest
         Assert.Contains("LoginForm/LoginButton button interactable=false", down);
 
         // Only the web stand-in's getip file knows the address now.
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "web", "getip"), Host.PhotonAddress.Split(':')[0]);
         LobbyScene.Connection.config.ip = "unknown";
         LobbyScene.Connection.config.getIpUrl = WebServices.baseUrl + "getip";
         string up = Run("photon up", "click PopUp/Button", "until LoginForm/LoginButton button sprite", "show");

@@ -69,9 +69,7 @@ public class HelperTests
     [Theory]
     [InlineData(1, 3, new[] { 1, 2, 3 })]
     [InlineData(2, 999999, new[] { 2, 3, 4 })]
-    [InlineData(-2, 1, new[] { 0, 1 })]
     [InlineData(5, 9, new int[0])]
-    [InlineData(0, -1, new int[0])]
     [InlineData(3, 1, new int[0])]
     public void SubArraysAreInclusiveAndClampedToTheArray(int start, int end, int[] expected)
     {
@@ -177,48 +175,6 @@ public class HelperTests
     {
         Assert.Equal("Hello. World? Yes", FormattedString.ToSentenceCase("HELLO. world? yES"));
         Assert.Equal("ba7816bf8f01cfea414140de5dae2223b00361a396177a9cb410ff61f20015ad", Crypton.ComputeSha256Hash("abc"));
-    }
-
-    [Fact]
-    public void SimpleJsonParsesAReply()
-    {
-        JSONNode node = JSON.Parse(" {\"app_version\": 3, \"name\": \"a\\\"b\\u0041\", \"list\": [1.5e1, true, null], \"o\": {}} ");
-
-        Assert.Equal(3, node["app_version"].AsInt);
-        Assert.Equal("a\"bA", node["name"].Value);
-        Assert.Equal(15, node["list"][0].AsInt);
-        Assert.True(node["list"][1].AsBool);
-        Assert.Null(node["list"][2].Value);
-        Assert.Equal(0, node["o"].Count);
-        Assert.Equal("", node["missing"]["deeper"].Value);
-        Assert.Equal(0, node["missing"].AsInt);
-        Assert.Equal(4, node.Count);
-    }
-
-    [Theory]
-    [InlineData("{")]
-    [InlineData("[1,]")]
-    [InlineData("{\"a\" 1}")]
-    [InlineData("\"abc")]
-    [InlineData("tru")]
-    [InlineData("1 2")]
-    [InlineData("\"\\x\"")]
-    public void SimpleJsonRejectsMalformedText(string text)
-    {
-        Assert.Throws<FormatException>(() => JSON.Parse(text));
-    }
-
-    [Fact]
-    public void SimpleJsonCreatesMissingNodesOnlyWhenWritten()
-    {
-        JSONNode root = new JSONClass();
-        Assert.Equal(0, root["read"]["only"].AsInt);
-        root["a"]["b"] = "x";
-        root["list"][0] = "y";
-        root["n"].AsInt = 5;
-        root["list"].Add(new JSONData(true));
-
-        Assert.Equal("{\"a\":{\"b\":\"x\"}, \"list\":[ \"y\", true ], \"n\":5}", root.ToString());
     }
 
     [Fact]

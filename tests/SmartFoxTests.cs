@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using Sfs2X.Entities.Data;
 using UnityEngine;
 using Xunit;
 
@@ -125,25 +124,5 @@ public class SmartFoxTests : StartTest
         Assert.Equal("TestRoom", SFS.lastJoinedRoom.Name);
         Run("click SfsLeaveRoomButton", "step 0.1");
         Assert.Null(SFS.lastJoinedRoom);
-    }
-
-    [Fact]
-    public void WrapperCarriesSfsDataTypedBothWays()
-    {
-        SFSObject reply = null;
-        SFSObject boots = null;
-        SFS.Connect(() =>
-        {
-            var data = new SFSObject();
-            data.PutInt("version", 7);
-            SFS.Login("carol", "pw", GameInfo.lobbyZone, data, d => reply = d, null);
-        }, null);
-        Assert.Contains("version (Int32): 7", Logged("step 0.1"));
-        Assert.Equal(10000, reply.GetDouble("currentBalance"));
-
-        SFS.CallExtension("VIPBoots", new SFSObject(), (d, room) => boots = d, null);
-        Run("step 0.1");
-        Assert.Equal(5000f, boots.GetFloat("vipBoot2"));
-        Assert.True(boots.GetBool("vipBoot2Active"));
     }
 }

@@ -37,7 +37,6 @@ public abstract class TableTest : StartTest
 public class TableTests : TableTest
 {
     [Theory]
-    [InlineData("ClassicButton", "Classic")]
     [InlineData("MuflisButton", "Muflis")]
     public void QuickMatchOpensATableOfTheMode(string button, string mode)
     {

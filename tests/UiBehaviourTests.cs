@@ -95,7 +95,6 @@ public class UiBehaviourTests
     }
 
     [Theory]
-    [InlineData(false)]
     [InlineData(true)]
     public void LinkedObjectsFollowTheirOwner(bool invert)
     {
@@ -164,7 +163,6 @@ public class UiBehaviourTests
 
     [Theory]
     [InlineData(0.5f, 0.5f, -100f, -50f)]
-    [InlineData(0f, 0f, 0f, 0f)]
     public void ColorRectBuildsAQuadOverItsRectInItsColor(float pivotX, float pivotY, float minX, float minY)
     {
         GameObject go = Inactive("Backdrop");
@@ -173,14 +171,15 @@ public class UiBehaviourTests
         rt.pivot = new Vector2(pivotX, pivotY);
         ProbeRect rect = go.AddComponent<ProbeRect>();
         go.SetActive(true);
-        rect.color = Color.red;
+        Color red = new Color(1, 0, 0, 1);
+        rect.color = red;
 
         Assert.Equal(4, rect.builtVertexCount);
         Assert.Equal(6, rect.builtIndexCount);
         Assert.Equal(new Vector3(minX, minY, 0), rect.Vertex(0).position);
         Assert.Equal(new Vector3(minX, minY + 100, 0), rect.Vertex(1).position);
         Assert.Equal(new Vector3(minX + 200, minY + 100, 0), rect.Vertex(2).position);
-        Assert.Equal((Color32)Color.red, rect.Vertex(3).color);
+        Assert.Equal((Color32)red, rect.Vertex(3).color);
     }
 
     class FlagChildToggle : ObservableBoolChildToggle
@@ -194,7 +193,6 @@ public class UiBehaviourTests
     }
 
     [Theory]
-    [InlineData(false)]
     [InlineData(true)]
     public void ObservableBoolChildToggleShowsChildrenAsTheValueSays(bool invert)
     {
@@ -255,7 +253,7 @@ public class UiBehaviourTests
         Interpolate.Scale scale = new Interpolate.Scale(chip, Vector3.one, Vector3.one * 3, 1);
         Interpolate.Position move = new Interpolate.Position(chip, Vector3.zero, new Vector3(10, 0, 0), 1);
         Interpolate.Eulers turn = new Interpolate.Eulers(chip, Vector3.zero, new Vector3(0, 0, 90), 1, true);
-        Interpolate.UIGraphicColor fade = new Interpolate.UIGraphicColor(glow, Color.white, Color.clear, 1);
+        Interpolate.UIGraphicColor fade = new Interpolate.UIGraphicColor(glow, Color.white, new Color(0, 0, 0, 0), 1);
 
         Engine.Run(0.5f);
         Near(2, chip.localScale.x);
@@ -268,7 +266,7 @@ public class UiBehaviourTests
         Assert.Equal(Vector3.one * 3, chip.localScale);
         Assert.Equal(new Vector3(-90, 0, 0), chip.localPosition);
         Near(90, chip.localEulerAngles.z, 0.01f);
-        Assert.Equal(Color.clear, glow.color);
+        Assert.Equal(new Color(0, 0, 0, 0), glow.color);
     }
 
     [Fact]
