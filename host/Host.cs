@@ -32,7 +32,6 @@ public static class Host
         Application.persistentDataPath = data;
         string files = Path.Combine(data, "web");
         Directory.CreateDirectory(files);
-        File.WriteAllText(Path.Combine(files, "getip"), "127.0.0.1");
 
         photon = PhotonServerStandIn.Start(PhotonAddress);
         smartFox = SmartFoxServerStandIn.Start(SFS.host, SFS.port);

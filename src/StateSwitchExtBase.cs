@@ -6,10 +6,6 @@ public class StateSwitchExtBase
 {
     public StateSwitch stateSwitch;
 
-    public StateSwitchExtBase()
-    {
-    }
-
     public virtual void Init()
     {
     }

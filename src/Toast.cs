@@ -11,7 +11,6 @@ public class Toast : MonoBehaviour
 
     public GameObject view;
     public Text text;
-    public float duration = 2f;
 
     float remaining;
 
@@ -46,6 +45,6 @@ public class Toast : MonoBehaviour
         }
         instance.text.text = message;
         instance.view.SetActive(true);
-        instance.remaining = instance.duration;
+        instance.remaining = 2f;
     }
 }

@@ -2,8 +2,9 @@
  * The base of every JSON tree node. JSONArray and JSONClass override the indexers, Add, Remove,
  * Childs, Count, both ToString forms and Serialize; JSONData holds strings, numbers and literals;
  * JSONLazyCreator stands for a missing key or index. The base gives the defaults for nodes that
- * are not containers, Value and the As* conversions, Escape for string output, and Parse, a full
- * JSON text parser (objects, arrays, strings with escapes, numbers, true, false, null).
+ * are not containers, Value and the AsInt and AsDouble readings, Escape for string output, and
+ * Parse, a full JSON text parser (objects, arrays, strings with escapes, numbers, true, false,
+ * null).
  */
 using System;
 using System.Collections.Generic;
@@ -65,14 +66,7 @@ namespace SimpleJSON
         public virtual string Value
         {
             get { return ""; }
-            set { SetData(value, true); }
         }
-
-        /// <summary>
-        /// Stores a text in a value node (quoted string or bare literal); a lazy creator creates
-        /// the value node in its parent, containers ignore it.
-        /// </summary>
-        protected internal virtual void SetData(string aData, bool aQuoted) { }
 
         public int AsInt
         {
@@ -83,13 +77,6 @@ namespace SimpleJSON
                     return v;
                 return (int)AsDouble;
             }
-            set { SetData(value.ToString(CultureInfo.InvariantCulture), false); }
-        }
-
-        public float AsFloat
-        {
-            get { return (float)AsDouble; }
-            set { SetData(((double)value).ToString("R", CultureInfo.InvariantCulture), false); }
         }
 
         public double AsDouble
@@ -101,29 +88,6 @@ namespace SimpleJSON
                     return v;
                 return 0.0;
             }
-            set { SetData(value.ToString("R", CultureInfo.InvariantCulture), false); }
-        }
-
-        public bool AsBool
-        {
-            get
-            {
-                bool v;
-                if (bool.TryParse(Value, out v))
-                    return v;
-                return AsDouble != 0.0;
-            }
-            set { SetData(value ? "true" : "false", false); }
-        }
-
-        public static implicit operator JSONNode(string aValue)
-        {
-            return new JSONData(aValue);
-        }
-
-        public static implicit operator string(JSONNode aNode)
-        {
-            return aNode == null ? null : aNode.Value;
         }
 
         /// <summary>

@@ -7,8 +7,4 @@ public static class AdsStandIn
 
     // When set, a shown video closes without raising OnAdRewarded.
     public static bool Interrupt = false;
-
-    // The reward a finished video reports (RewardsMenu credits its own videoRewardChips, 250).
-    public static string RewardType = "chips";
-    public static double RewardAmount = 250;
 }

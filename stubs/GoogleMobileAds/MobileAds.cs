@@ -49,8 +49,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 
     public class RewardBasedVideoAd
@@ -110,7 +108,7 @@ namespace GoogleMobileAds.Api
             OnAdStarted?.Invoke(this, EventArgs.Empty);
             if (!interrupted)
             {
-                OnAdRewarded?.Invoke(this, new Reward { Type = AdsStandIn.RewardType, Amount = AdsStandIn.RewardAmount });
+                OnAdRewarded?.Invoke(this, new Reward());
             }
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }

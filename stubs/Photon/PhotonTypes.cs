@@ -46,8 +46,6 @@ namespace ExitGames.Client.Photon
 
     public class OperationResponse
     {
-        public byte OperationCode;
-        public short ReturnCode;
         public Dictionary<byte, object> Parameters = new Dictionary<byte, object>();
     }
 }

@@ -10,26 +10,17 @@ namespace Sfs2X.Entities.Data
         // Each value keeps the type it was put with, so a get of another type fails as on the wire.
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
-        public static SFSObject NewInstance()
-        {
-            return new SFSObject();
-        }
-
         public void PutUtfString(string key, string value) { values[key] = value; }
         public void PutInt(string key, int value) { values[key] = value; }
-        public void PutLong(string key, long value) { values[key] = value; }
         public void PutFloat(string key, float value) { values[key] = value; }
         public void PutDouble(string key, double value) { values[key] = value; }
         public void PutBool(string key, bool value) { values[key] = value; }
-        public void PutSFSObject(string key, SFSObject value) { values[key] = value; }
 
         public string GetUtfString(string key) { return Get<string>(key); }
         public int GetInt(string key) { return Get<int>(key); }
-        public long GetLong(string key) { return Get<long>(key); }
         public float GetFloat(string key) { return Get<float>(key); }
         public double GetDouble(string key) { return Get<double>(key); }
         public bool GetBool(string key) { return Get<bool>(key); }
-        public SFSObject GetSFSObject(string key) { return Get<SFSObject>(key); }
 
         public bool ContainsKey(string key)
         {
@@ -39,11 +30,6 @@ namespace Sfs2X.Entities.Data
         public string[] GetKeys()
         {
             return new List<string>(values.Keys).ToArray();
-        }
-
-        public int Size()
-        {
-            return values.Count;
         }
 
         public string GetDump()

@@ -68,11 +68,6 @@ namespace Sfs2X
             }
         }
 
-        public void RemoveAllEventListeners()
-        {
-            listeners.Clear();
-        }
-
         // Dispatches the queued events on the caller's thread, after updating the client's state.
         public void ProcessEvents()
         {

@@ -156,7 +156,7 @@ public class WebServerStandIn
         }
     }
 
-    // Fields from the query string and from a urlencoded or multipart form body.
+    // Fields from the query string and from a urlencoded form body.
     static Dictionary<string, string> ReadForm(HttpListenerRequest request)
     {
         Dictionary<string, string> fields = new Dictionary<string, string>();
@@ -170,28 +170,7 @@ public class WebServerStandIn
         {
             body = reader.ReadToEnd();
         }
-        string type = request.ContentType ?? string.Empty;
-        int boundaryAt = type.IndexOf("boundary=", StringComparison.Ordinal);
-        if (type.StartsWith("multipart/form-data") && boundaryAt >= 0)
-        {
-            string boundary = "--" + type.Substring(boundaryAt + 9).Trim('"');
-            foreach (string part in body.Split(boundary))
-            {
-                int nameAt = part.IndexOf("name=", StringComparison.Ordinal);
-                int valueAt = part.IndexOf("\r\n\r\n", StringComparison.Ordinal);
-                if (nameAt >= 0 && valueAt >= 0)
-                {
-                    // The name may be quoted or not: name="password" or name=password.
-                    string name = part.Substring(nameAt + 5).Split(';', '\r')[0].Trim('"');
-                    string value = part.Substring(valueAt + 4);
-                    fields[name] = value.EndsWith("\r\n") ? value.Substring(0, value.Length - 2) : value;
-                }
-            }
-        }
-        else
-        {
-            AddUrlEncoded(fields, body);
-        }
+        AddUrlEncoded(fields, body);
         return fields;
     }
 

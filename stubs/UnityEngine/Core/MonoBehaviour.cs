@@ -52,11 +52,6 @@ namespace UnityEngine
             Coroutines.Stop(this, c => c.methodName == methodName);
         }
 
-        public void StopAllCoroutines()
-        {
-            Coroutines.Stop(this, c => true);
-        }
-
         public void Invoke(string methodName, float time)
         {
             Engine.AddInvoke(this, methodName, time);

@@ -61,11 +61,6 @@ namespace UnityEngine
             Set(key, "int", value.ToString(CultureInfo.InvariantCulture));
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture));
-        }
-
         public static void SetString(string key, string value)
         {
             Set(key, "string", value);
@@ -75,12 +70,6 @@ namespace UnityEngine
         {
             string v = Get(key, "int");
             return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v = Get(key, "float");
-            return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
         }
 
         public static string GetString(string key, string defaultValue = "")
@@ -100,12 +89,6 @@ namespace UnityEngine
             {
                 Save();
             }
-        }
-
-        public static void DeleteAll()
-        {
-            Prefs.Clear();
-            Save();
         }
 
         public static void Save()

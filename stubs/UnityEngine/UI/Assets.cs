@@ -1,5 +1,5 @@
 // Stands in for UnityEngine's art assets (Texture, Texture2D, Sprite, Material, Font, AudioClip)
-// and Canvas. They carry names, sizes and image bytes; nothing is drawn.
+// and Canvas. They carry names and sizes; nothing is drawn.
 namespace UnityEngine
 {
     public class Texture : Object
@@ -10,8 +10,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        byte[] data;
-
         public Texture2D(int width, int height)
         {
             this.width = width;
@@ -19,12 +17,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Keeps the bytes; a PNG's size is read from its header. Other data keeps the size
-        /// and returns false, as an undecodable image does.
+        /// Reads a PNG's size from its header. Other data keeps the size and returns false, as an
+        /// undecodable image does.
         /// </summary>
         public bool LoadImage(byte[] bytes)
         {
-            data = bytes;
             if (bytes == null || bytes.Length < 24 || bytes[0] != 0x89 || bytes[1] != (byte)'P' || bytes[2] != (byte)'N' || bytes[3] != (byte)'G')
             {
                 return false;
@@ -34,10 +31,6 @@ namespace UnityEngine
             return true;
         }
 
-        public byte[] EncodeToPNG()
-        {
-            return data;
-        }
     }
 
     public class Sprite : Object

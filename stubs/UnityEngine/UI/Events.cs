@@ -30,11 +30,6 @@ namespace UnityEngine.Events
             }
         }
 
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
-        }
-
         public int listenerCount { get { return listeners.Count; } }
 
         /// <summary>

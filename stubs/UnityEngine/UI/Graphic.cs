@@ -1,25 +1,9 @@
-// Stands in for UnityEngine.UI's Graphic, MaskableGraphic, VertexHelper and UIVertex, and
-// UnityEngine.TextAnchor. A graphic rebuilds its mesh (OnPopulateMesh) as soon as it is made
-// dirty while active; nothing is drawn, but the built vertex and index counts can be read.
+// Stands in for UnityEngine.UI's Graphic, MaskableGraphic, VertexHelper and UIVertex. A graphic
+// rebuilds its mesh (OnPopulateMesh) as soon as it is made dirty while active; nothing is drawn,
+// but the built vertex and index counts can be read.
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
-
-namespace UnityEngine
-{
-    public enum TextAnchor
-    {
-        UpperLeft,
-        UpperCenter,
-        UpperRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight
-    }
-}
 
 namespace UnityEngine.UI
 {
@@ -77,17 +61,6 @@ namespace UnityEngine.UI
             indices.Add(idx2);
         }
 
-        public void AddUIVertexQuad(UIVertex[] verts)
-        {
-            int start = currentVertCount;
-            for (int i = 0; i < 4; i++)
-            {
-                AddVert(verts[i]);
-            }
-            AddTriangle(start, start + 1, start + 2);
-            AddTriangle(start + 2, start + 3, start);
-        }
-
         public void PopulateUIVertex(ref UIVertex vertex, int i)
         {
             vertex = verts[i];
@@ -104,7 +77,6 @@ namespace UnityEngine.UI
         Color m_Color = Color.white;
         readonly VertexHelper mesh = new VertexHelper();
 
-        public bool raycastTarget = true;
         public virtual Material material { get; set; }
 
         /// <summary>
@@ -168,6 +140,5 @@ namespace UnityEngine.UI
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable = true;
     }
 }

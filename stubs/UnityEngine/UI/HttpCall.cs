@@ -21,7 +21,6 @@ namespace UnityEngine
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
         readonly int sentFrame = Engine.frameCount;
         volatile bool done;
-        volatile bool aborted;
 
         public byte[] body = new byte[0];
         public long responseCode;
@@ -33,19 +32,15 @@ namespace UnityEngine
             get { return done && Engine.frameCount > sentFrame; }
         }
 
-        public HttpCall(string method, string url, byte[] data, Dictionary<string, string> headers, int timeoutSeconds)
+        public HttpCall(string method, string url, byte[] data, Dictionary<string, string> headers)
         {
-            Task.Run(() => Run(method, url, data, headers, timeoutSeconds));
+            Task.Run(() => Run(method, url, data, headers));
         }
 
-        async Task Run(string method, string url, byte[] data, Dictionary<string, string> headers, int timeoutSeconds)
+        async Task Run(string method, string url, byte[] data, Dictionary<string, string> headers)
         {
             try
             {
-                if (timeoutSeconds > 0)
-                {
-                    cancel.CancelAfter(TimeSpan.FromSeconds(timeoutSeconds));
-                }
                 using HttpRequestMessage msg = new HttpRequestMessage(new HttpMethod(method), url);
                 if (data != null)
                 {
@@ -78,7 +73,7 @@ namespace UnityEngine
             }
             catch (OperationCanceledException)
             {
-                error = aborted ? "Request aborted" : "Request timeout";
+                error = "Request aborted";
                 networkError = true;
             }
             catch (HttpRequestException)
@@ -98,7 +93,6 @@ namespace UnityEngine
         {
             if (!done)
             {
-                aborted = true;
                 cancel.Cancel();
             }
         }

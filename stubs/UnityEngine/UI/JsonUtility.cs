@@ -9,17 +9,15 @@ namespace UnityEngine
 {
     public static class JsonUtility
     {
-        static readonly JsonSerializerOptions compact = MakeOptions(false);
-        static readonly JsonSerializerOptions pretty = MakeOptions(true);
+        static readonly JsonSerializerOptions compact = MakeOptions();
 
-        static JsonSerializerOptions MakeOptions(bool indented)
+        static JsonSerializerOptions MakeOptions()
         {
             DefaultJsonTypeInfoResolver resolver = new DefaultJsonTypeInfoResolver();
             resolver.Modifiers.Add(FieldsOnly);
             return new JsonSerializerOptions
             {
                 IncludeFields = true,
-                WriteIndented = indented,
                 TypeInfoResolver = resolver
             };
         }
@@ -67,16 +65,11 @@ namespace UnityEngine
 
         public static string ToJson(object obj)
         {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
             if (obj == null)
             {
                 return string.Empty;
             }
-            return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : compact);
+            return JsonSerializer.Serialize(obj, obj.GetType(), compact);
         }
     }
 }

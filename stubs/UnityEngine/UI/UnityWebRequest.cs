@@ -3,7 +3,6 @@
 // main thread the first time it is looked at (the coroutine runner polls it every frame).
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text;
 
 namespace UnityEngine.Networking
@@ -46,7 +45,7 @@ namespace UnityEngine.Networking
             get { return data == null ? null : Encoding.UTF8.GetString(data); }
         }
 
-        internal virtual void Receive(byte[] body)
+        internal void Receive(byte[] body)
         {
             data = body;
             isDone = true;
@@ -61,27 +60,6 @@ namespace UnityEngine.Networking
     {
     }
 
-    /// <summary>
-    /// Writes the downloaded body to a file (folders are created).
-    /// </summary>
-    public class DownloadHandlerFile : DownloadHandler
-    {
-        readonly string path;
-
-        public DownloadHandlerFile(string path)
-        {
-            this.path = path;
-        }
-
-        internal override void Receive(byte[] body)
-        {
-            string dir = Path.GetDirectoryName(Path.GetFullPath(path));
-            Directory.CreateDirectory(dir);
-            File.WriteAllBytes(path, body);
-            base.Receive(body);
-        }
-    }
-
     public class UnityWebRequest : IDisposable
     {
         public enum Result
@@ -89,35 +67,22 @@ namespace UnityEngine.Networking
             InProgress,
             Success,
             ConnectionError,
-            ProtocolError,
-            DataProcessingError
+            ProtocolError
         }
 
         public const string kHttpVerbGET = "GET";
         public const string kHttpVerbPOST = "POST";
 
-        readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         HttpCall call;
         UnityWebRequestAsyncOperation operation;
         bool finished;
         string m_Error;
-        long m_ResponseCode;
         Result m_Result = Result.InProgress;
 
         public string url { get; set; }
         public string method { get; set; }
-        /// <summary>Seconds; 0 waits for ever. A request that takes longer fails with "Request timeout".</summary>
-        public int timeout { get; set; }
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
-
-        public UnityWebRequest() : this(null, kHttpVerbGET)
-        {
-        }
-
-        public UnityWebRequest(string url) : this(url, kHttpVerbGET)
-        {
-        }
 
         public UnityWebRequest(string url, string method)
         {
@@ -154,24 +119,11 @@ namespace UnityEngine.Networking
             return Post(uri, form);
         }
 
-        /// <summary>
-        /// The text is sent as it is, labelled application/x-www-form-urlencoded.
-        /// </summary>
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            return Post(uri, Encoding.UTF8.GetBytes(postData ?? string.Empty));
-        }
-
         static UnityWebRequest Post(string uri, byte[] data)
         {
             UploadHandlerRaw upload = new UploadHandlerRaw(data);
             upload.contentType = "application/x-www-form-urlencoded";
             return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), upload);
-        }
-
-        public void SetRequestHeader(string name, string value)
-        {
-            headers[name] = value;
         }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
@@ -180,19 +132,19 @@ namespace UnityEngine.Networking
             {
                 throw new InvalidOperationException("UnityWebRequest has already been sent; a request can be sent only once");
             }
-            Dictionary<string, string> h = new Dictionary<string, string>(headers);
+            Dictionary<string, string> h = new Dictionary<string, string>();
             byte[] data = null;
             if (uploadHandler != null)
             {
                 data = uploadHandler.data ?? new byte[0];
-                if (!h.ContainsKey("Content-Type") && uploadHandler.contentType != null)
+                if (uploadHandler.contentType != null)
                 {
                     h["Content-Type"] = uploadHandler.contentType;
                 }
             }
             operation = new UnityWebRequestAsyncOperation();
             operation.webRequest = this;
-            call = new HttpCall(method ?? kHttpVerbGET, url, data, h, timeout);
+            call = new HttpCall(method ?? kHttpVerbGET, url, data, h);
             return operation;
         }
 
@@ -207,7 +159,6 @@ namespace UnityEngine.Networking
                 return;
             }
             finished = true;
-            m_ResponseCode = call.responseCode;
             m_Error = call.error;
             if (call.networkError)
             {
@@ -218,15 +169,7 @@ namespace UnityEngine.Networking
                 m_Result = m_Error != null ? Result.ProtocolError : Result.Success;
                 if (downloadHandler != null)
                 {
-                    try
-                    {
-                        downloadHandler.Receive(call.body);
-                    }
-                    catch (Exception e)
-                    {
-                        m_Error = e.Message;
-                        m_Result = Result.DataProcessingError;
-                    }
+                    downloadHandler.Receive(call.body);
                 }
             }
             operation.Complete();
@@ -241,15 +184,6 @@ namespace UnityEngine.Networking
             }
         }
 
-        public Result result
-        {
-            get
-            {
-                Update();
-                return m_Result;
-            }
-        }
-
         public string error
         {
             get
@@ -259,41 +193,30 @@ namespace UnityEngine.Networking
             }
         }
 
-        public long responseCode
+        public bool isNetworkError
         {
             get
             {
                 Update();
-                return m_ResponseCode;
+                return m_Result == Result.ConnectionError;
             }
-        }
-
-        public bool isNetworkError
-        {
-            get { return result == Result.ConnectionError || result == Result.DataProcessingError; }
         }
 
         public bool isHttpError
         {
-            get { return result == Result.ProtocolError; }
-        }
-
-        public float downloadProgress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
-
-        public void Abort()
-        {
-            if (call != null)
+            get
             {
-                call.Abort();
+                Update();
+                return m_Result == Result.ProtocolError;
             }
         }
 
         public void Dispose()
         {
-            Abort();
+            if (call != null)
+            {
+                call.Abort();
+            }
         }
     }
 }

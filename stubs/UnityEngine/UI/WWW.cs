@@ -57,13 +57,13 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
-            call = new HttpCall("GET", url, null, null, 0);
+            call = new HttpCall("GET", url, null, null);
         }
 
         public WWW(string url, WWWForm form)
         {
             this.url = url;
-            call = new HttpCall("POST", url, form.data, form.headers, 0);
+            call = new HttpCall("POST", url, form.data, form.headers);
         }
 
         public bool isDone

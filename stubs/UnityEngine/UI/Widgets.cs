@@ -10,8 +10,6 @@ namespace UnityEngine.UI
         string m_Text = string.Empty;
 
         public Font font;
-        public int fontSize = 14;
-        public TextAnchor alignment = TextAnchor.UpperLeft;
 
         public virtual string text
         {
