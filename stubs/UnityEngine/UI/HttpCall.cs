@@ -23,7 +23,6 @@ namespace UnityEngine
         volatile bool done;
 
         public byte[] body = new byte[0];
-        public long responseCode;
         public string error;
         public bool networkError;
 
@@ -65,10 +64,9 @@ namespace UnityEngine
                 }
                 using HttpResponseMessage resp = await client.SendAsync(msg, cancel.Token);
                 body = await resp.Content.ReadAsByteArrayAsync(cancel.Token);
-                responseCode = (long)resp.StatusCode;
                 if (!resp.IsSuccessStatusCode)
                 {
-                    error = "HTTP/1.1 " + responseCode + " " + resp.ReasonPhrase;
+                    error = "HTTP/1.1 " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
                 }
             }
             catch (OperationCanceledException)
