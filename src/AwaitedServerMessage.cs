@@ -2,7 +2,8 @@
  * Sends one request and waits for its reply. The constructor subscribes to PhotonConnection
  * events, prepares an empty T and sends immediately. The first event matching the component code,
  * instance id and T's code fills T and is handed to the callback with a success flag and message.
- * Handling that event also unsubscribes.
+ * Handling that event also unsubscribes. With no such event within 10 seconds the callback gets
+ * false, "TIMEOUT" and no message instead.
  */
 using System;
 using System.Collections;
@@ -27,6 +28,8 @@ public class AwaitedServerMessage<T> : IDisposable where T : GameMessage
         awaitMessage = (T)Activator.CreateInstance(typeof(T));
         
         callback = _callback;
+        // Started before sending, so a reply handled at once stops it again.
+        timeoutCr = StaticCoroutine.Start(TimeoutCr());
         
         PhotonConnection.SendMessage(_compCode, _instanceId, _sendMessage.code, _sendMessage.GetParameters());
     }

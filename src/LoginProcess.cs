@@ -68,7 +68,8 @@ public class LoginProcess : MonoBehaviour
 		{
 			PlayerPrefs.SetInt (dontRemeberKey, 0);
 			PlayerPrefs.SetString(rememberUsernameKey, userName.text);
-			PlayerPrefs.SetString(rememberPasswordKey, password.text);
+			// Only the user name is remembered; a password kept by an older build is removed.
+			PlayerPrefs.DeleteKey(rememberPasswordKey);
 		}
 		else
 		{
@@ -292,9 +293,9 @@ public class LoginProcess : MonoBehaviour
 	{
 		LoadingIndicator.StaticInstance.RemoveProccess("signup");
 		signupButton.interactable = true;
-		if (!res.credentialsVerified) //error
+		if (!success || !res.credentialsVerified) //error
 		{
-			Toast.Show (res.msg);
+			Toast.Show (success ? res.msg : message);
 			return;
 		}
 		if (!res.emailVerified) //to require email code

@@ -35,6 +35,11 @@ public class LoginProcessPhoton : MonoBehaviour
         }
 	}
 
+	void OnDisable()
+	{
+		loginButton.onClick.RemoveListener (OnLoginButtonClick);
+	}
+
 	public void OnLoginButtonClick()
 	{
         if (string.IsNullOrEmpty(userName.text))
@@ -51,7 +56,8 @@ public class LoginProcessPhoton : MonoBehaviour
 		{
 			PlayerPrefs.SetInt (dontRemeberKey, 0);
 			PlayerPrefs.SetString(rememberUsernameKey, userName.text);
-			PlayerPrefs.SetString(rememberPasswordKey, password.text);
+			// Only the user name is remembered; a password kept by an older build is removed.
+			PlayerPrefs.DeleteKey(rememberPasswordKey);
 		}
 		else
 		{

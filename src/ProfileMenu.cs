@@ -186,7 +186,7 @@ public class ProfileMenu : MonoBehaviour
         }
         else
         {
-            Toast.Show(res.message);
+            Toast.Show(res != null ? res.message : msg);
         }
     }
 

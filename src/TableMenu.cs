@@ -130,7 +130,7 @@ public class TableMenu : MonoBehaviour
     static void OnTableResponse(bool b, string s, TableResponseMessage msg)
     {
         lastRecievedTable = string.Empty;
-        Debug.Log("Table Res :: " + msg.tableInstanceId);
+        Debug.Log("Table Res :: " + msg?.tableInstanceId);
         if (b)
         {
             lastRecievedTable = msg.tableInstanceId + "";

@@ -58,6 +58,16 @@ public class AccountTests : StartTest
         Assert.DoesNotContain("LoginScreen/Login", lobby);
     }
 
+    [Fact]
+    public void ASignupTheServerNeverAnswersTimesOut()
+    {
+        string late = Run("step 0.3", "photon down", "type NewUsernameInput bob", "type EmailInput bob@example.com",
+            "type NewPasswordInput secret1", "type ConfirmPasswordInput secret1", "click AgreeTermsToggle",
+            "click SignupButton", "step 10.5", "show");
+        Assert.Contains("Toast/View/Text \"TIMEOUT\"", late);
+        Assert.Contains("SignupForm/SignupButton button sprite", late);
+    }
+
     [Theory]
     [InlineData("LoginButton", "Enter username", "PasswordInput secret1")]
     [InlineData("LoginButton", "Enter password", "UsernameInput bob")]
@@ -99,7 +109,8 @@ public class AccountTests : StartTest
         Restart();
         string again = Run("step 0.2", "show");
         Assert.Contains("LoginForm/UsernameInput input=\"bob\"", again);
-        Assert.Contains("LoginForm/PasswordInput input=\"secret1\"", again);
+        Assert.Contains("LoginForm/PasswordInput input=\"\"", again);
+        Assert.False(PlayerPrefs.HasKey("rmbrpw"));
     }
 
     [Fact]

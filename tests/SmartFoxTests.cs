@@ -28,6 +28,8 @@ public class SmartFoxTests : StartTest
         Assert.Contains("UserInfo/UserLevelText \"4\"", lobby);
         Assert.Contains("UserInfo/UserAvatarImage sprite=avatar3", lobby);
         Assert.DoesNotContain("LoginScreen/Login", lobby);
+        Assert.Equal("bob", PlayerPrefs.GetString("rmbrun"));
+        Assert.False(PlayerPrefs.HasKey("rmbrpw"));
     }
 
     [Theory]
