@@ -436,7 +436,7 @@ public class GameTable : MonoBehaviour {
 
         for (int i = 0; i < numPeers && i < seats.Count; i++) {
             seats[i].isEmpty.Value = string.IsNullOrEmpty(usernames[localIndexes[i]]);
-            seats[i].isMine.Value = !string.IsNullOrEmpty(usernames[localIndexes[i]]) && usernames[localIndexes[i]].Equals(UserInfo.username);
+            seats[i].isMine.Value = !string.IsNullOrEmpty(usernames[localIndexes[i]]) && usernames[localIndexes[i]].Equals(UserInfo.username, StringComparison.OrdinalIgnoreCase);
             seats[i].username.Value = usernames[localIndexes[i]];
             seats[i].avatarId.Value = avatars[localIndexes[i]];
             seats[i].isPlayer.Value = isPlaying[localIndexes[i]];
@@ -511,8 +511,8 @@ public class GameTable : MonoBehaviour {
             isBlind = !player.hasSeenCards.Value;
         }
         bool isChaal = !isBlind;
-        // Reads player before any null check, so a turn name with no matching seat throws here.
-        bool canSideShow = msg.canSideShow && player.hasSeenCards.Value;
+        // A turn name with no matching seat gets no side show.
+        bool canSideShow = msg.canSideShow && player != null && player.hasSeenCards.Value;
         bool canRequestShow = msg.canShow;
         bool isMyTurn = true;
         double currentBet = msg.currentBet;
@@ -611,7 +611,7 @@ public class GameTable : MonoBehaviour {
         }
         else {
             // Players outside a side show only see card backs for both hands.
-            if (!UserInfo.username.Equals(winner) && !UserInfo.username.Equals(loser)) {
+            if (!UserInfo.username.Equals(winner, StringComparison.OrdinalIgnoreCase) && !UserInfo.username.Equals(loser, StringComparison.OrdinalIgnoreCase)) {
                 int[] hiddenHand = new int[] { -1, -1, -1 };
                 loserHand = hiddenHand;
                 winnerHand = hiddenHand;

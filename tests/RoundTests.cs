@@ -19,6 +19,7 @@ public class RoundTests : TableTest
         Assert.Matches("Seat0/SeatHasTurnObject/TurnImageFill sprite=turn_timer fill=0\\.99", dealt);
         Assert.DoesNotContain("Seat3/SeatHasTurnObject", dealt);
         Assert.Contains("SeatCanBetObject/BlindButton", dealt);
+        Assert.DoesNotContain("Seat0/SeatHasTurnObject", Run(Turn("zed", 100), "step 0.1", "show"));
 
         string bets = Run("photon 172 1 6 0=string:bob 1=double:400 2=string:Blind 3=double:100 4=double:300",
             "photon 172 1 6 0=string:bob 1=double:400 2=string:Packed 3=double:0 4=double:300",

@@ -94,6 +94,7 @@ public class TableTests : TableTest
         Assert.Contains("Seat3/SeatAmountText \"500\"", seated);
         Assert.Contains("Seat1/SeatAvatarImage sprite=avatar2", seated);
         Assert.Contains("Notifier/Text \"Welcome carol to the table!\"", seated);
+        Assert.Contains("Seat0/SeatIsMineObject", Run(Players.Replace("alice", "ALICE"), "step 0.1", "show"));
 
         // Joining a running round with bob dealing: players get backs, bob the dealer mark.
         string running = Run("photon 172 1 0 0=string:Classic_#1 1=double:100 2=byte:5 3=byte:30 4=byte:4 5=double:12800 "
