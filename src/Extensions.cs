@@ -98,9 +98,9 @@ public static class Extensions
         // Each element is preceded by a newline, so a non-empty result starts with "\n" and an
         // empty collection gives "".
         string res = string.Empty;
+        // A new enumerator already stands before the first element, so none needs a Reset, which
+        // throws on those from iterator blocks and LINQ.
         var iter = collection.GetEnumerator();
-        // Reset throws on enumerators that do not support it, such as those from iterator blocks.
-        iter.Reset();
         while (iter.MoveNext())
         {
             // Building by concatenation copies the string on each element, so large collections
@@ -120,7 +120,6 @@ public static class Extensions
         string res = prefix;
         int entries = 0;
         var iter = collection.GetEnumerator();
-        iter.Reset();
         while (iter.MoveNext())
         {
             if (entries > 0)
@@ -142,7 +141,6 @@ public static class Extensions
     public static T GetFirst<T>(this IEnumerable<T> collection)
     {
         var iter = collection.GetEnumerator();
-        iter.Reset();
 
         // An empty collection returns default(T), which cannot be told apart from a stored default
         // value.
@@ -160,7 +158,6 @@ public static class Extensions
     public static T GetLast<T>(this IEnumerable<T> collection)
     {
         var iter = collection.GetEnumerator();
-        iter.Reset();
 
         T last = default(T);
         // Walks the whole sequence; an empty one returns default(T).
@@ -225,14 +222,14 @@ public static class Extensions
     {
         var sb = new StringBuilder();
 
-        // The dots are appended even when s is not shortened, so "ab" with dots 3 gives "ab...".
-        // The result can be up to maxLength plus dots long.
+        // The dots are appended only when s is shortened, so the result can be up to maxLength
+        // plus dots long.
         if (s.Length > maxLength)
             sb.Append(s.Substring(0, maxLength));
         else
             sb.Append(s);
 
-        for (var i = 0; i < dots; i++)
+        for (var i = 0; s.Length > maxLength && i < dots; i++)
             sb.Append(".");
 
         return sb.ToString();

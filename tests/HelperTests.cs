@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using SimpleJSON;
 using TeenPatti;
 using UnityEngine;
@@ -43,6 +44,11 @@ public class HelperTests
         Assert.Equal(1, list.GetFirst());
         Assert.Equal(3, list.GetLast());
         Assert.Equal(0, new List<int>().GetFirst());
+        IEnumerable<int> query = list.Where(i => i > 1);
+        Assert.Equal(2, query.GetFirst());
+        Assert.Equal(3, query.GetLast());
+        Assert.Equal("\n2\n3", query.GetDump());
+        Assert.Equal("2, 3", query.GetDumpFormatted(", "));
         Assert.Equal("1.5 K", Extensions.ToFormattedString(1500, true, true));
         Assert.True(5.IsInBetween(5, 10));
         Assert.False(11.IsInBetween(5, 10));
