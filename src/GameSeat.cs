@@ -61,8 +61,8 @@ public class GameSeat : MonoBehaviour
         int loop = 0;
 
         Transform _t = t;
-        // The walk stops at a Canvas or after 100 parents so a hierarchy with no seat ancestor
-        // cannot loop forever.
+        // The walk stops at a Canvas, past the root or after 100 parents so a hierarchy with no
+        // seat ancestor cannot loop forever.
         while (relatedSeat == null)
         {
             if (_t.name.Contains("Seat ("))
@@ -87,7 +87,7 @@ public class GameSeat : MonoBehaviour
             {
                 _t = _t.parent;
                 loop++;
-                if (loop == 100)
+                if (loop == 100 || _t == null)
                 {
                     break;
                 }

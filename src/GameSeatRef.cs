@@ -111,12 +111,13 @@ public class GameSeatRef : MonoBehaviour
         {
             t17.comps[i].seat = seat;
         }
-        // SeatTransform is also looked for on this object itself and added to the list found under
-        // it.
+        // SeatTransform is also looked for on this object itself and, when there, added to the list
+        // found under it.
         ComponentsInChildren<SeatTransform> t18 = new ComponentsInChildren<SeatTransform>(transform);
         try
         {
-            t18.comps.Add(transform.GetComponent<SeatTransform>());
+            if (transform.GetComponent<SeatTransform>() != null)
+                t18.comps.Add(transform.GetComponent<SeatTransform>());
         }
         catch { }
         for (int i = 0; i < t18.comps.Count; i++)

@@ -24,6 +24,10 @@ public class Interpolate
             // Coroutines run on the shared host, so they keep going when the tweened object's own
             // scripts are disabled.
             cr = CommonMono.instance.StartCoroutine(Interpolation(transform, from, to, duration));
+            // A duration of 0 or less ends the tween inside StartCoroutine, before its handle is
+            // stored, so no handle is kept then.
+            if (duration <= 0)
+                cr = null;
         }
         
         public bool isRunning
@@ -36,9 +40,9 @@ public class Interpolate
         /// </summary>
         public void Stop()
         {
-            // Stopping leaves cr set, so isRunning stays true after Stop.
             if (cr != null)
                 CommonMono.instance.StopCoroutine(cr);
+            cr = null;
         }
 
 
@@ -81,6 +85,9 @@ public class Interpolate
             }
             // The local flag picks localPosition or world position for the whole tween.
             this.cr = CommonMono.instance.StartCoroutine(Interpolation(transform, from, to, duration, local));
+            // As in Scale, a duration of 0 or less has already ended the tween.
+            if (duration <= 0)
+                cr = null;
         }
         
         public bool isRunning
@@ -97,6 +104,7 @@ public class Interpolate
         {
             if (cr != null)
                 CommonMono.instance.StopCoroutine(cr);
+            cr = null;
         }
 
         IEnumerator Interpolation(Transform transform, Vector3 from, Vector3 to, float duration, bool local=false)
@@ -145,6 +153,9 @@ public class Interpolate
         public Eulers(Transform transform, Vector3 from, Vector3 to, float duration, bool local = false)
         {
             this.cr = CommonMono.instance.StartCoroutine(Interpolation(transform, from, to, duration, local));
+            // As in Scale, a duration of 0 or less has already ended the tween.
+            if (duration <= 0)
+                cr = null;
         }
 
         public bool isRunning
@@ -161,6 +172,7 @@ public class Interpolate
         {
             if (cr != null)
                 CommonMono.instance.StopCoroutine(cr);
+            cr = null;
         }
 
         IEnumerator Interpolation(Transform transform, Vector3 from, Vector3 to, float duration, bool local = false)
@@ -210,6 +222,9 @@ public class Interpolate
         public UIGraphicColor(MaskableGraphic graphic, Color from, Color to, float duration)
         {
             cr = CommonMono.instance.StartCoroutine(Interpolation(graphic, from, to, duration));
+            // As in Scale, a duration of 0 or less has already ended the tween.
+            if (duration <= 0)
+                cr = null;
         }
 
         public bool isRunning
@@ -224,6 +239,7 @@ public class Interpolate
         {
             if (cr != null)
                 CommonMono.instance.StopCoroutine(cr);
+            cr = null;
         }
 
 

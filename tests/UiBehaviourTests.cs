@@ -243,6 +243,13 @@ public class UiBehaviourTests
     }
 
     [Fact]
+    public void ASeatlessObjectFallsBackToSeatOne()
+    {
+        GameSeat seat = new GameObject("Seat1").AddComponent<GameSeat>();
+        Assert.Same(seat, GameSeat.FindRelatedSeat(new GameObject("Chip").transform));
+    }
+
+    [Fact]
     public void InterpolateTweensEaseToTheirTargets()
     {
         Transform parent = new GameObject("Table").transform;
@@ -267,6 +274,15 @@ public class UiBehaviourTests
         Assert.Equal(new Vector3(-90, 0, 0), chip.localPosition);
         Near(90, chip.localEulerAngles.z, 0.01f);
         Assert.Equal(new Color(0, 0, 0, 0), glow.color);
+
+        // A duration of 0 lands at once.
+        scale = new Interpolate.Scale(chip, Vector3.one, Vector3.one * 2, 0);
+        move = new Interpolate.Position(chip, Vector3.zero, Vector3.one, 0, true);
+        turn = new Interpolate.Eulers(chip, Vector3.zero, new Vector3(0, 0, 45), 0, true);
+        fade = new Interpolate.UIGraphicColor(glow, Color.white, Color.white, 0);
+        Assert.False(scale.isRunning || move.isRunning || turn.isRunning || fade.isRunning);
+        Assert.Equal(Vector3.one * 2, chip.localScale);
+        Assert.Equal(Vector3.one, chip.localPosition);
     }
 
     [Fact]
