@@ -64,7 +64,7 @@ public class AutoUpdate : MonoBehaviour {
 		loader.SetActive (false);
 		loaderText.text = string.Empty;
 
-		if (request.isNetworkError)
+		if (request.isNetworkError || request.isHttpError)
 		{
 			print (request.error);
 			popup.Show ("Oops!", 

@@ -179,7 +179,19 @@ public class ProfileTests : ProfileStartTest
         CheckedAtStart();
         Assert.Contains("PopUp/Button/Label \"Retry\"", Run("web down", "focus", "until Oops!", "show"));
 
-        Run("web up", "click Button");
+        // An error status is a failed check too.
+        string url = WebServices.baseUrl;
+        WebServices.baseUrl = url + "missing/";
+        try
+        {
+            Assert.Contains("PopUp/Button/Label \"Retry\"", Run("web up", "click Button", "until Oops!", "show"));
+        }
+        finally
+        {
+            WebServices.baseUrl = url;
+        }
+
+        Run("click Button");
         RunUntil(() => AutoUpdate.upToDate);
         string checkedAgain = Run("focus", "show");
         Assert.DoesNotContain("PopUp/", checkedAgain);
