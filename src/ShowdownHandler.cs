@@ -120,15 +120,19 @@ public class ShowdownHandler : MonoBehaviour {
     }
 
     /// <summary>
-    /// Throws if the winner's name matched no seat.
+    /// Marks nothing if the winner's name matched no seat.
     /// </summary>
     public void SetPlayerWinner() {
-        winnerPlayer.isWinner.Value = true;
+        if (winnerPlayer != null) {
+            winnerPlayer.isWinner.Value = true;
+        }
         AudioPlayer.PlaySFX("Winner");
     }
 
     public void SetPlayerPacked() {
-        packedPlayer.isPacked.Value = true;
+        if (packedPlayer != null) {
+            packedPlayer.isPacked.Value = true;
+        }
         AudioPlayer.PlaySFX("Packed");
     }
 
@@ -151,6 +155,10 @@ public class ShowdownHandler : MonoBehaviour {
             } else {
                 seat = packedPlayer;
                 cards = showdownObject.activeSelf ? showdownData.packedCards : sideshowData.packedCards;
+            }
+            // A name that matched no seat has no cards to reveal.
+            if (seat == null) {
+                continue;
             }
             print(seat.name + " " + cards.Length);
             for (int j = 0; j < cards.Length; j++) {

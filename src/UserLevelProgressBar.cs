@@ -38,8 +38,8 @@ public class UserLevelProgressBar : IInitComponent
     private void UpdateComponent()
     {
         // For lastXp 100, nextXP 300 and xp 150 this gives 50 / 200 = 0.25; Clamp01 keeps results
-        // within 0 to 1.
-        prgressBar.fillAmount = Mathf.Clamp01((float)(UserInfo.xp - UserInfo.lastXp) /
+        // within 0 to 1. No progress is an empty bar, also before any update, when 0 / 0 is NaN.
+        prgressBar.fillAmount = UserInfo.xp == UserInfo.lastXp ? 0 : Mathf.Clamp01((float)(UserInfo.xp - UserInfo.lastXp) /
                                               (float)(UserInfo.nextXP - UserInfo.lastXp));
     }
 

@@ -32,8 +32,8 @@ public class Vibration
         set
         {
             // Saving and raising Changed only on a real change stops listeners that set the value
-            // back from looping.
-            if(_enabled != value)
+            // back from looping. Enabled reads the saved value first if nothing has yet.
+            if(Enabled != value)
             {
                 _enabled = value;
                 PlayerPrefs.SetInt("Vibrr", _enabled ? 1 : 0);
