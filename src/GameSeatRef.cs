@@ -116,8 +116,9 @@ public class GameSeatRef : MonoBehaviour
         ComponentsInChildren<SeatTransform> t18 = new ComponentsInChildren<SeatTransform>(transform);
         try
         {
-            if (transform.GetComponent<SeatTransform>() != null)
-                t18.comps.Add(transform.GetComponent<SeatTransform>());
+            SeatTransform own = transform.GetComponent<SeatTransform>();
+            if (own != null)
+                t18.comps.Add(own);
         }
         catch { }
         for (int i = 0; i < t18.comps.Count; i++)
