@@ -8,6 +8,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using static TeenPatti.Messages;
+using ServerApplication;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -272,47 +273,47 @@ public class GameTable : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only messages for component 172, the table component that every request here also targets,
-    /// are handled; the message code picks the parser.
+    /// Only messages for the table component, which every request here also targets, are handled;
+    /// the message code picks the parser.
     /// </summary>
     private void PhotonConnection_EventReceived(byte compCode, short iid, byte msgCode, Dictionary<byte, object> parameters) {
-        if (compCode != 172) return;
+        if (compCode != GameStatics.Components.TeenPattiTable) return;
 
         switch (msgCode) {
-            case 0:
+            case TableDetailsMessage.Code:
                 OnTableDetailsMessage(new TableDetailsMessage(ref parameters));
                 break;
-            case 2:
+            case NewGameStartedMessage.Code:
                 OnNewGameStartedMessage(new NewGameStartedMessage(ref parameters));
                 break;
-            case 1:
+            case TablePlayersDetailsMessage.Code:
                 OnTablePlayersDetailsMessage(new TablePlayersDetailsMessage(ref parameters));
                 break;
-            case 3:
+            case BootDeductMessage.Code:
                 OnBootDeductMessage(new BootDeductMessage(ref parameters));
                 break;
-            case 9:
+            case CardsDistributedMessage.Code:
                 OnCardsDistributedMessage(new CardsDistributedMessage(ref parameters));
                 break;
-            case 11:
+            case PlayerSeeResponse.Code:
                 OnPlayerSeeResponse(new PlayerSeeResponse(ref parameters));
                 break;
-            case 4:
+            case TurnMessage.Code:
                 OnTurnMessage(new TurnMessage(ref parameters));
                 break;
-            case 6:
+            case BetPlacedMessage.Code:
                 OnBetPlacedMessage(new BetPlacedMessage(ref parameters));
                 break;
-            case 7:
+            case ShowdownMessage.Code:
                 OnShowdownMessage(new ShowdownMessage(ref parameters));
                 break;
-            case 8:
+            case WinnerMessage.Code:
                 OnWinnerMessage(new WinnerMessage(ref parameters));
                 break;
-            case 12:
+            case GameRestartMessage.Code:
                 OnGameRestartMessage(new GameRestartMessage(ref parameters));
                 break;
-            case 13:
+            case BalanceUpdateMessage.Code:
                 // Balance updates apply only when seat 0 is the local player, taking the first
                 // balance in the message.
                 if (seats[0].isMine.Value) {
@@ -673,7 +674,7 @@ public class GameTable : MonoBehaviour {
         // The room name has to be a numeric short; it is used as the table component id.
         tableIId = short.Parse(GameTableRequest.lastRequest.roomName);
         new AwaitedServerMessage<ComponentJoinResponse>(
-            172,
+            GameStatics.Components.TeenPattiTable,
             tableIId,
             new TableJoinRequest() {
                 autoJoin = true
@@ -689,7 +690,7 @@ public class GameTable : MonoBehaviour {
     }
 
     public void TakeSeatPhoton(int seatIndex) {
-        PhotonConnection.SendMessage(172, tableIId, new TakeSeatRequest() {
+        PhotonConnection.SendMessage(GameStatics.Components.TeenPattiTable, tableIId, new TakeSeatRequest() {
             preferredSeat = (byte)seatIndex
         });
     }
@@ -700,7 +701,7 @@ public class GameTable : MonoBehaviour {
             Toast.Show("Invalid Bet");
             return;
         }
-        PhotonConnection.SendMessage(172, tableIId, new PlayerBetMessage() {
+        PhotonConnection.SendMessage(GameStatics.Components.TeenPattiTable, tableIId, new PlayerBetMessage() {
             betAmount = amt,
             showRequested = betType.Equals("Show"),
             sideShowRequested = betType.Equals("sideShow")
@@ -708,14 +709,14 @@ public class GameTable : MonoBehaviour {
     }
 
     public void SeeCardsPhoton() {
-        PhotonConnection.SendMessage(172, tableIId, new PlayerSeeRequest());
+        PhotonConnection.SendMessage(GameStatics.Components.TeenPattiTable, tableIId, new PlayerSeeRequest());
     }
 
     private short tableIId;
     public void LeaveGamePhoton() {
         // tableIId -1 marks the table as already left, so a second call does nothing.
         if (!PhotonConnection.Connected || tableIId < 0) return;
-        PhotonConnection.SendMessage(172, tableIId, new ServerApplication.GameStatics.Messages.ComponentLeaveMessage());
+        PhotonConnection.SendMessage(GameStatics.Components.TeenPattiTable, tableIId, new ServerApplication.GameStatics.Messages.ComponentLeaveMessage());
         tableIId = -1;
     }
 

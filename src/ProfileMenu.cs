@@ -1,5 +1,6 @@
 using System;
 using static UsersStatics.Messages;
+using ServerApplication;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -61,7 +62,7 @@ public class ProfileMenu : MonoBehaviour
     {
         AwaitedServerMessage<ProfileUpdate> res =
             new AwaitedServerMessage<ProfileUpdate>(
-                51,
+                GameStatics.Components.UsersManager,
                 0,
                 new ProfileDetailsRequest()
                 {
@@ -114,7 +115,7 @@ public class ProfileMenu : MonoBehaviour
         req.newAvatar = selectedAvatarId.ToString();
 
         new AwaitedServerMessage<EditProfileResponse>(
-                51,
+                GameStatics.Components.UsersManager,
                 0,
                 req,
                 OnEditAvatarResponse
@@ -168,7 +169,7 @@ public class ProfileMenu : MonoBehaviour
         req.newPass = Crypton.ComputeSha256Hash(newPassword.text);
 
         new AwaitedServerMessage<EditProfileResponse>(
-            51,
+            GameStatics.Components.UsersManager,
             0,
             req,
             OnEditPasswordResponse

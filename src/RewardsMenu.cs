@@ -1,4 +1,5 @@
 using System;
+using ServerApplication;
 using UnityEngine;
 
 public class RewardsMenu : MonoBehaviour
@@ -62,7 +63,7 @@ public class RewardsMenu : MonoBehaviour
         lastDailyRewardCollectTime = DateTime.Now;
         dailyRewardButton.SetDisabled();
 
-        PhotonConnection.SendMessage(51, 0, new UsersStatics.Messages.ThirdPartyTransaction()
+        PhotonConnection.SendMessage(GameStatics.Components.UsersManager, 0, new UsersStatics.Messages.ThirdPartyTransaction()
         {
             amount = dailyRewardChips,
             source = "dailyReward",
@@ -74,7 +75,7 @@ public class RewardsMenu : MonoBehaviour
     {
         if(completed)
         {
-            PhotonConnection.SendMessage(51, 0, new UsersStatics.Messages.ThirdPartyTransaction()
+            PhotonConnection.SendMessage(GameStatics.Components.UsersManager, 0, new UsersStatics.Messages.ThirdPartyTransaction()
             {
                 amount = videoRewardChips,
                 source = "videoAd",

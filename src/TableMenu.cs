@@ -1,4 +1,5 @@
 using static TeenPatti.Messages;
+using ServerApplication;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -123,8 +124,7 @@ public class TableMenu : MonoBehaviour
         quickMatchCallback = onSuccess;
         quickMatchFailCallback = onFailure;
 
-        byte TABLE_REQB = 171; short TABLE_REQS = (short)gameMode; TeenPatti.Messages.TableRequestMessage TABLE_REQ = new TeenPatti.Messages.TableRequestMessage() { bootAmount = bootAmt, gameMode = (byte)gameMode, playWithBots = true };
-        new AwaitedServerMessage<TeenPatti.Messages.TableResponseMessage>(TABLE_REQB, TABLE_REQS, TABLE_REQ, OnTableResponse);
+        new AwaitedServerMessage<TableResponseMessage>(GameStatics.Components.TeenPattiLobby, (short)gameMode, new TableRequestMessage() { bootAmount = bootAmt, gameMode = (byte)gameMode, playWithBots = true }, OnTableResponse);
     }
 
     static void OnTableResponse(bool b, string s, TableResponseMessage msg)
@@ -160,7 +160,7 @@ public class TableMenu : MonoBehaviour
         }
 
         new AwaitedServerMessage<GetPrivateTableResponse>(
-                174,
+                GameStatics.Components.TeenPattiPrivateTables,
                 0,
                 new GetPrivateTableRequest()
                 {
@@ -199,7 +199,7 @@ public class TableMenu : MonoBehaviour
         }
 
         new AwaitedServerMessage<CreatePrivateTableResponse>(
-                174,
+                GameStatics.Components.TeenPattiPrivateTables,
                 0,
                 new CreatePrivateTableRequest()
                 {
