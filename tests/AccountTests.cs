@@ -5,7 +5,7 @@ using Xunit;
 using static UsersStatics.Messages;
 
 /// <summary>
-/// Jobs 1, 2, 3 and 5: connecting, signing up, logging in and the lobby's user views.
+/// Connecting, signing up, logging in and the lobby's user views.
 /// </summary>
 public class AccountTests : StartTest
 {

@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 27: the helper classes as their callers use them, and the rules they rest on.
+// The helper classes as their callers use them, and the rules they rest on.
 public class HelperTests
 {
     public HelperTests()

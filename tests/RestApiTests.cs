@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 25: the web helpers against the web stand-in, the saved data, resource images, scene loads.
+// The web helpers against the web stand-in, the saved data, resource images, scene loads.
 public class RestApiTests : IDisposable
 {
     // A 3x2 PNG.

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 26: the UI behaviours on scene objects, driven frame by frame.
+// The UI behaviours on scene objects, driven frame by frame.
 public class UiBehaviourTests
 {
     public UiBehaviourTests()
